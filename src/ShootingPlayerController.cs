@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 /// Per-player controller driving one shot through Load, Wait, ToAim, Aim, Fire, BulletFly, then
 /// ShowHitPos (slow motion) or LoadBullet, and back to Wait.
 /// </summary>
-public class ShootingPlayerController : Jun_ComponentSingletonObject<ShootingPlayerController>
+public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<ShootingPlayerController>
 {
     public enum PlayerGamingStatus
     {
@@ -242,13 +242,13 @@ public class ShootingPlayerController : Jun_ComponentSingletonObject<ShootingPla
 					Vector3 preGunPos = gunController.firePosition.position;
 					Vector3 aimSlowPos = new Vector3(preGunPos.x,preGunPos.y,preGunPos.z) + Vector3.left * 0.6f + Vector3.forward * 1 + Vector3.up * 0.6f;
 					
-					if (Jun_ComponentSingletonObject<GameController>.instance != null)
+					if (Cyvotor_ComponentSingletonObject<GameController>.instance != null)
 					{
 						// Bullets left after this shot. If more remain, or the stage is timed, the
 						// camera sits closer behind the gun than on the final shot.
-						int bulletCount = Jun_ComponentSingletonObject<GameController>.instance.gameLevel.bulletLimit - GameController.instance.gamingData.fireCount;
+						int bulletCount = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.bulletLimit - GameController.instance.gamingData.fireCount;
 					
-						if (bulletCount > 0 ||  Jun_ComponentSingletonObject<GameController>.instance.gameLevel.limitType == ShootingGameLimitType.Time)
+						if (bulletCount > 0 ||  Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.limitType == ShootingGameLimitType.Time)
 						aimSlowPos = new Vector3(preGunPos.x,preGunPos.y,preGunPos.z)+ Vector3.left*0.3f + Vector3.up*0.3f - Vector3.forward*0.4f;
 				
 					}
@@ -291,7 +291,7 @@ public class ShootingPlayerController : Jun_ComponentSingletonObject<ShootingPla
 				SetGamingStatus( PlayerGamingStatus.Wait );
 				break;
 			case PlayerGamingStatus.Wait:	
-				if (GameSettingController.inter.gameOperatingType == MobileOperatingType.Gesture)
+				if (GameSettingController.inter.gameOperatingType == GameOperatingType.Touch)
 				{
 					if (Input.GetMouseButtonDown(0) && !PointerOverUI())
 					{
@@ -302,7 +302,7 @@ public class ShootingPlayerController : Jun_ComponentSingletonObject<ShootingPla
 				break;
 			case PlayerGamingStatus.ToAim:
 			
-				if (GameSettingController.inter.gameOperatingType == MobileOperatingType.Gesture)
+				if (GameSettingController.inter.gameOperatingType == GameOperatingType.Touch)
 				{		
 					if (Input.GetMouseButtonUp(0))
 					{
@@ -325,7 +325,7 @@ public class ShootingPlayerController : Jun_ComponentSingletonObject<ShootingPla
 					// Aiming longer than aimTime fires on its own, even without a release.
 					if ((Time.time - aimStartTime) < aimTime)
 					{
-						if (GameSettingController.inter.gameOperatingType == MobileOperatingType.Gesture)
+						if (GameSettingController.inter.gameOperatingType == GameOperatingType.Touch)
 						{
 							if (Input.GetMouseButtonUp(0))
 							{
@@ -407,14 +407,14 @@ public class ShootingPlayerController : Jun_ComponentSingletonObject<ShootingPla
 				SetGamingStatus(PlayerGamingStatus.Wait);
 				ResetPlayer();
 				ResetView();
-				if (Jun_ComponentSingletonObject<GameController>.instance != null)
+				if (Cyvotor_ComponentSingletonObject<GameController>.instance != null)
 				{	
-					Jun_ComponentSingletonObject<GameController>.instance.NextRound();
+					Cyvotor_ComponentSingletonObject<GameController>.instance.NextRound();
 				}
 				break;
 		}
 		
-		if (GameSettingController.inter.gameOperatingType == MobileOperatingType.Gesture)
+		if (GameSettingController.inter.gameOperatingType == GameOperatingType.Touch)
 		{
 			if (gamingStatus == PlayerGamingStatus.Wait ||
 				gamingStatus == PlayerGamingStatus.ToAim ||
@@ -504,7 +504,7 @@ public class ShootingPlayerController : Jun_ComponentSingletonObject<ShootingPla
 				}
 		}
 
-		int bulletCount = Jun_ComponentSingletonObject<GameController>.instance.gameLevel.bulletLimit - GameController.instance.gamingData.fireCount;
+		int bulletCount = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.bulletLimit - GameController.instance.gamingData.fireCount;
 		
 		// The last bullet always plays in slow motion. This counts bullets before this shot, so 1
 		// means this is the final one.
@@ -538,7 +538,7 @@ public class ShootingPlayerController : Jun_ComponentSingletonObject<ShootingPla
 	        fireData.firePosition = gunController.firePosition.position;
 			
 			ShootingWind wind = null;
-			if (Jun_ComponentSingletonObject<GameController>.instance != null) wind = Jun_ComponentSingletonObject<GameController>.instance.gameWind;
+			if (Cyvotor_ComponentSingletonObject<GameController>.instance != null) wind = Cyvotor_ComponentSingletonObject<GameController>.instance.gameWind;
 			Vector3 force = mainCamera.transform.forward*200;
 			if (wind!=null)
 			{
@@ -665,7 +665,7 @@ public class ShootingPlayerController : Jun_ComponentSingletonObject<ShootingPla
 
 	/// <summary>
 	/// Weighted random ring. Higher levelID shrinks the weights of the 7, 8 and 9 outcomes and
-	/// grows the top one. Level 1: 0.89, 1.125, 1.43, 0.83. The top outcome returns 12, not 10, and
+	/// grows the top one. Level 1: 0.89, 1.125, 1.43, 0.83. The top two outcomes both return 10, and
 	/// a draw at or below the low bound returns 7.
 	/// </summary>
 	private int GetAIFireRing()
@@ -682,7 +682,7 @@ public class ShootingPlayerController : Jun_ComponentSingletonObject<ShootingPla
 		Debug.Log("Total:"+count + "  Pro:" + random);
 		if (random > (count-ringTen))
 		{
-			return 12;
+			return 10;
 		}else if (random > (count-ringTen-ringNine))
 		{
 			return 10;
@@ -782,14 +782,14 @@ public class ShootingPlayerController : Jun_ComponentSingletonObject<ShootingPla
 		if (!isAI)
 		{
 			gunController.GetComponent<GunToAimTween>().Play(0.7f,gunCamera,redDot.lens.transform,false);
-			redDot.lensMast.GetComponent<Jun_TweenRuntime>().Play();
+			redDot.lensMast.GetComponent<Cyvotor_TweenRuntime>().Play();
 		}else
 		{
 			yield return new WaitForSeconds(0.4f);
 			gunController.GetComponent<GunToAimTween>().Play(0.7f,gunCamera,redDot.lens.transform,true);
 		}
 		
-		Jun_AudioManager.inter.Play(gunController.loadBulletAudio);
+		Cyvotor_AudioManager.inter.Play(gunController.loadBulletAudio);
 		
 		yield return new WaitForSeconds(0.7f);
 		
@@ -803,16 +803,16 @@ public class ShootingPlayerController : Jun_ComponentSingletonObject<ShootingPla
 			{
 				zoomValue = maxZoom;
 			}
-            mainCamera.GetComponent<Jun_TweenRuntime>().animationTime = 0.7f;
-            mainCamera.GetComponent<Jun_TweenRuntime>().SetFirstTweenValue(standardField, zoomValue);
-            mainCamera.GetComponent<Jun_TweenRuntime>().Play();
+            mainCamera.GetComponent<Cyvotor_TweenRuntime>().animationTime = 0.7f;
+            mainCamera.GetComponent<Cyvotor_TweenRuntime>().SetFirstTweenValue(standardField, zoomValue);
+            mainCamera.GetComponent<Cyvotor_TweenRuntime>().Play();
 			
 			// The gun camera FOV scales with the screen aspect: at 1080x1920 it is 13.5 *
 			// 1920/1080 = 24.
 			float aimOffset = ((float)Screen.height )  / ((float)Screen.width )  * 13.5f;
 				
-			gunCamera.GetComponent<Jun_TweenRuntime>().SetFirstTweenValue(standardField, aimOffset);
-			gunCamera.GetComponent<Jun_TweenRuntime>().Play();
+			gunCamera.GetComponent<Cyvotor_TweenRuntime>().SetFirstTweenValue(standardField, aimOffset);
+			gunCamera.GetComponent<Cyvotor_TweenRuntime>().Play();
 
 			yield return new WaitForSeconds(0.7f);
         }
@@ -840,15 +840,15 @@ public class ShootingPlayerController : Jun_ComponentSingletonObject<ShootingPla
 		StopAllCoroutines();
         
 		Time.timeScale = 1;
-        mainCamera.GetComponent<Jun_TweenRuntime>().enabled = false;
+        mainCamera.GetComponent<Cyvotor_TweenRuntime>().enabled = false;
         mainCamera.fieldOfView = standardField;
         mainCamera.transform.localPosition = mainCameraStartPosition;
         mainCamera.transform.localEulerAngles = Vector3.zero;
         gunRoot.gameObject.SetActive(true);
 		
-		redDot.lensMast.GetComponent<Jun_TweenRuntime>().enabled = false;
-		redDot.lensMast.GetComponent<Jun_TweenRuntime>().PlayAtTime(0);
-        gunCamera.GetComponent<Jun_TweenRuntime>().enabled = false;
+		redDot.lensMast.GetComponent<Cyvotor_TweenRuntime>().enabled = false;
+		redDot.lensMast.GetComponent<Cyvotor_TweenRuntime>().PlayAtTime(0);
+        gunCamera.GetComponent<Cyvotor_TweenRuntime>().enabled = false;
         gunCamera.fieldOfView = standardField;
 		
         gunController.transform.parent = gunRoot;

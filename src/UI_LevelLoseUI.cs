@@ -67,6 +67,8 @@ public class UI_LevelLoseUI : Cyvotor_ComponentSingletonObject<UI_LevelLoseUI>
 
     private void watchVideoButton_OnClick(GameObject go)
     {
+        ExternalAndroidController.Inter.ObAd();
+        RewardedVideo();
     }
 
     /// <summary>

@@ -70,9 +70,9 @@ public class UI_StageRankingUI : MonoBehaviour
 
             //获取当前排名在哪个关卡
             int starCount = 0;
-            // GetStage maps a score to a stage and returns the star count through the ref
+            // GetStage maps a score to a stage and returns the star count through the out
             // argument.
-            BattleStage.Stage stage = battleStageManager.GetStage(rankingDatas[i].score, ref starCount);
+            BattleStage.Stage stage = battleStageManager.GetStage(rankingDatas[i].score, out starCount);
 
             itemUIs[i].gameObject.SetActive(true);
 

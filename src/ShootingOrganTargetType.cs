@@ -1,0 +1,15 @@
+/// <summary>
+/// 器官类型
+/// </summary>
+public enum ShootingOrganTargetType
+{
+    Head,
+    Neck,
+    Heart,
+    Lung,
+    LeftArm,
+    RightArm,
+    Body,
+    LeftLeg,
+    RightLeg,
+}

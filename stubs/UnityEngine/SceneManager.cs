@@ -1,0 +1,24 @@
+// Stand-in for the Unity engine (not the project's code): SceneManager, whose loads run the host's
+// registered scene builders at the end of the frame.
+
+namespace UnityEngine.SceneManagement;
+
+public struct Scene
+{
+    public string name { get; internal set; }
+}
+
+public static class SceneManager
+{
+    /// <summary>The host's builder for the scene runs at the end of the frame.</summary>
+    public static void LoadScene(string sceneName)
+    {
+        if (!Engine.s_scenes.ContainsKey(sceneName))
+        {
+            Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings.");
+            return;
+        }
+        Engine.s_requestedScene = sceneName;
+    }
+    public static Scene GetActiveScene() => new Scene { name = Engine.s_activeScene };
+}
