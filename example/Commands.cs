@@ -17,7 +17,8 @@ public class Commands
     /// <summary>
     /// The help printed for an unknown command.
     /// </summary>
-    public const string Usage = "commands: show | click NAME[#N] | toggle NAME on|off | select NAME INDEX | press X Y | move X Y | release | drag NAME DX DY | wait SECONDS | quit";
+    public const string Usage = "commands: show | click NAME[#N] | toggle NAME on|off | select NAME INDEX"
+        + " | press X Y | move X Y | release | drag NAME DX DY | wait SECONDS | quit";
 
     readonly TextWriter output;
     Vector3 mouse = new Vector3(960, 540, 0);
@@ -48,6 +49,10 @@ public class Commands
         {
             result = Usage;
         }
+        catch (InvalidOperationException e)
+        {
+            result = e.Message;
+        }
         if (result.Length > 0)
         {
             output.WriteLine(result);
@@ -57,6 +62,7 @@ public class Commands
 
     string Execute(string[] w)
     {
+        PointerEventData pointer = new PointerEventData(EventSystem.current) { position = mouse };
         switch (w[0])
         {
             case "show":
@@ -76,61 +82,16 @@ public class Commands
                 Input.SetMouse(false, mouse);
                 break;
             case "click":
-            case "toggle":
-            case "select":
-            case "drag":
-                GameObject target = Find(w[1]);
-                if (target == null)
-                {
-                    return "no active object " + w[1];
-                }
-                string refused = Act(target, w);
-                if (refused != null)
-                {
-                    return refused;
-                }
+                Get<Button>(w[1]).OnPointerClick(pointer);
                 break;
-            default:
-                return Usage;
-        }
-        EngineHost.Step();
-        return "";
-    }
-
-    /// <summary>
-    /// Clicks, toggles, selects or drags on the object as a player would; null when done, else
-    /// why not.
-    /// </summary>
-    string Act(GameObject target, string[] w)
-    {
-        PointerEventData pointer = new PointerEventData(EventSystem.current) { position = mouse };
-        switch (w[0])
-        {
-            case "click":
-                Button button = target.GetComponent<Button>();
-                if (button == null)
-                {
-                    return "no button on " + w[1];
-                }
-                button.OnPointerClick(pointer);
-                return null;
             case "toggle":
-                Toggle toggle = target.GetComponent<Toggle>();
-                if (toggle == null)
-                {
-                    return "no toggle on " + w[1];
-                }
-                toggle.isOn = w[2] == "on";
-                return null;
+                Get<Toggle>(w[1]).isOn = w[2] == "on";
+                break;
             case "select":
-                Dropdown dropdown = target.GetComponent<Dropdown>();
-                if (dropdown == null)
-                {
-                    return "no dropdown on " + w[1];
-                }
-                dropdown.value = (int)Number(w[2]);
-                return null;
-            default:
+                Get<Dropdown>(w[1]).value = (int)Number(w[2]);
+                break;
+            case "drag":
+                GameObject target = Get<Transform>(w[1]).gameObject;
                 foreach (IBeginDragHandler handler in target.GetComponents<IBeginDragHandler>())
                 {
                     handler.OnBeginDrag(pointer);
@@ -145,8 +106,25 @@ public class Commands
                 {
                     handler.OnEndDrag(pointer);
                 }
-                return null;
+                break;
+            default:
+                return Usage;
         }
+        EngineHost.Step();
+        return "";
+    }
+
+    /// <summary>
+    /// The T on the active object of that name, or the reason there is none.
+    /// </summary>
+    static T Get<T>(string name) where T : Component
+    {
+        GameObject target = Find(name);
+        if (target == null || target.GetComponent<T>() == null)
+        {
+            throw new InvalidOperationException(target == null ? "no active object " + name : "no " + typeof(T).Name + " on " + name);
+        }
+        return target.GetComponent<T>();
     }
 
     static float Number(string word)
@@ -163,54 +141,60 @@ public class Commands
         int index = hash > 0 ? int.Parse(name.Substring(hash + 1)) : 1;
         name = hash > 0 ? name.Substring(0, hash) : name;
         List<GameObject> found = new List<GameObject>();
-        foreach (GameObject root in EngineHost.RootObjects())
+        Walk((t, path) =>
         {
-            Walk(root.transform, "", (t, path) =>
+            if (t.name == name)
             {
-                if (t.name == name)
-                {
-                    found.Add(t.gameObject);
-                }
-            });
-        }
+                found.Add(t.gameObject);
+            }
+        });
         return index >= 1 && index <= found.Count ? found[index - 1] : null;
     }
 
     /// <summary>
-    /// The scene's name, its active panels (singletons on a canvas), and every active Text that shows something, as
-    /// `path: text` (a Toggle or Slider as `path: on|off` or its value).
+    /// The scene's name, its active panels (singletons on a canvas), and every active Text that
+    /// shows something as `path: text`, a Toggle as `path: on|off`, a Slider with its value.
     /// </summary>
     public static string Show()
     {
         StringBuilder texts = new StringBuilder();
         List<string> panels = new List<string>();
-        foreach (GameObject root in EngineHost.RootObjects())
+        Walk((t, path) =>
         {
-            Walk(root.transform, "", (t, path) =>
+            foreach (MonoBehaviour behaviour in t.GetComponents<MonoBehaviour>())
             {
-                foreach (MonoBehaviour behaviour in t.GetComponents<MonoBehaviour>())
+                Type parent = behaviour.GetType().BaseType;
+                bool singleton = parent.IsGenericType && parent.GetGenericTypeDefinition() == typeof(Cyvotor_ComponentSingletonObject<>);
+                if (singleton && t.GetComponentInParent<Canvas>() != null)
                 {
-                    if (IsPanel(behaviour.GetType()) && behaviour.GetComponentInParent<Canvas>() != null)
-                    {
-                        panels.Add(behaviour.GetType().Name);
-                    }
+                    panels.Add(behaviour.GetType().Name);
                 }
-                Text text = t.GetComponent<Text>();
-                Toggle toggle = t.GetComponent<Toggle>();
-                Slider slider = t.GetComponent<Slider>();
-                string shown = text != null && text.enabled ? text.text : toggle != null ? (toggle.isOn ? "on" : "off") : slider != null ? slider.value.ToString("0.##", CultureInfo.InvariantCulture) : null;
-                if (!string.IsNullOrEmpty(shown))
-                {
-                    texts.Append(path).Append(": ").Append(shown.Replace("\n", "\\n")).Append('\n');
-                }
-            });
-        }
-        return "scene " + EngineHost.activeScene + ", panels: " + string.Join(", ", panels) + "\n" + texts.ToString().TrimEnd('\n');
+            }
+            Text text = t.GetComponent<Text>();
+            Toggle toggle = t.GetComponent<Toggle>();
+            Slider slider = t.GetComponent<Slider>();
+            string shown = text != null && text.enabled ? text.text
+                : toggle != null ? (toggle.isOn ? "on" : "off")
+                : slider != null ? slider.value.ToString("0.##", CultureInfo.InvariantCulture) : null;
+            if (!string.IsNullOrEmpty(shown))
+            {
+                texts.Append('\n').Append(path).Append(": ").Append(shown.Replace("\n", "\\n"));
+            }
+        });
+        return "scene " + EngineHost.activeScene + ", panels: " + string.Join(", ", panels) + texts;
     }
 
     /// <summary>
-    /// Visits the active objects under t, depth first in sibling order, with their paths.
+    /// Visits every active object, depth first in creation and sibling order, with its path.
     /// </summary>
+    static void Walk(Action<Transform, string> visit)
+    {
+        foreach (GameObject root in EngineHost.RootObjects())
+        {
+            Walk(root.transform, "", visit);
+        }
+    }
+
     static void Walk(Transform t, string parentPath, Action<Transform, string> visit)
     {
         if (!t.gameObject.activeSelf)
@@ -223,17 +207,5 @@ public class Commands
         {
             Walk(t.GetChild(i), path + "/", visit);
         }
-    }
-
-    static bool IsPanel(Type type)
-    {
-        for (; type != null; type = type.BaseType)
-        {
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Cyvotor_ComponentSingletonObject<>))
-            {
-                return true;
-            }
-        }
-        return false;
     }
 }

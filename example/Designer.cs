@@ -13,6 +13,8 @@ using Object = UnityEngine.Object;
 /// </summary>
 public static class Designer
 {
+    const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
     /// <summary>
     /// A new object under the parent (null: a root), at the parent's origin, with the components.
     /// </summary>
@@ -63,6 +65,35 @@ public static class Designer
     }
 
     /// <summary>
+    /// A screen-space canvas of 1920x1080.
+    /// </summary>
+    public static Transform Canvas()
+    {
+        Canvas canvas = Add<Canvas>(null, "Canvas");
+        canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1920, 1080);
+        return canvas.transform;
+    }
+
+    /// <summary>
+    /// The audio manager that each scene holds, with its sound and music sources and the music.
+    /// </summary>
+    public static void AudioManager()
+    {
+        Cyvotor_AudioManager manager = Wire(Add<Cyvotor_AudioManager>(null, "AudioManager"));
+        manager.musicSource.clip = Blank<AudioClip>("music");
+    }
+
+    /// <summary>
+    /// A tween runtime with one tween, as set up in the inspector.
+    /// </summary>
+    public static Cyvotor_TweenRuntime Tween(GameObject go, Cyvotor_TweenRuntime.TweenType type, Vector3 from, Vector3 to)
+    {
+        Cyvotor_TweenRuntime tween = go.AddComponent<Cyvotor_TweenRuntime>();
+        tween.tweens.Add(new Cyvotor_TweenRuntime.Tween { type = type, from = from, to = to });
+        return tween;
+    }
+
+    /// <summary>
     /// A blank asset of art (Sprite, AudioClip, Material...) named after what it stands for.
     /// </summary>
     public static T Blank<T>(string name) where T : Object
@@ -85,7 +116,7 @@ public static class Designer
         FieldInfo info = null;
         for (Type type = target.GetType(); info == null && type != null; type = type.BaseType)
         {
-            info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            info = type.GetField(field, Declared);
         }
         if (info == null)
         {
@@ -120,7 +151,7 @@ public static class Designer
     {
         for (Type type = target.GetType(); type != null && type.Assembly != typeof(Object).Assembly; type = type.BaseType)
         {
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            foreach (FieldInfo field in type.GetFields(Declared))
             {
                 if (!IsSerialized(field))
                 {
@@ -129,11 +160,13 @@ public static class Designer
                 Type fieldType = field.FieldType;
                 object value = field.GetValue(target);
                 string name = prefix ?? field.Name;
+                // Inside a [Serializable] value only art is made, named after the field holding it.
+                Transform parent = prefix == null ? owner : null;
                 if (typeof(Object).IsAssignableFrom(fieldType))
                 {
                     if (placeholders && value as Object == null)
                     {
-                        field.SetValue(target, Placeholder(fieldType, name, prefix == null ? owner : null, depth));
+                        field.SetValue(target, Placeholder(fieldType, name, parent, depth));
                     }
                 }
                 else if (fieldType.IsArray && typeof(Object).IsAssignableFrom(fieldType.GetElementType()))
@@ -144,14 +177,15 @@ public static class Designer
                         array = Array.CreateInstance(fieldType.GetElementType(), placeholders ? 3 : 0);
                         for (int i = 0; i < array.Length; i++)
                         {
-                            array.SetValue(Placeholder(fieldType.GetElementType(), name + (i + 1), prefix == null ? owner : null, depth), i);
+                            array.SetValue(Placeholder(fieldType.GetElementType(), name + (i + 1), parent, depth), i);
                         }
                         field.SetValue(target, array);
                     }
                 }
                 else if (value == null && (fieldType == typeof(string) || fieldType.IsArray || typeof(IList).IsAssignableFrom(fieldType)))
                 {
-                    field.SetValue(target, fieldType == typeof(string) ? "" : fieldType.IsArray ? Array.CreateInstance(fieldType.GetElementType(), 0) : Activator.CreateInstance(fieldType));
+                    field.SetValue(target, fieldType == typeof(string) ? ""
+                        : fieldType.IsArray ? Array.CreateInstance(fieldType.GetElementType(), 0) : Activator.CreateInstance(fieldType));
                 }
                 else if (IsSerializableClass(fieldType) && depth > 0)
                 {
@@ -160,7 +194,6 @@ public static class Designer
                         value = Activator.CreateInstance(fieldType);
                         field.SetValue(target, value);
                     }
-                    // Inside a value only art is made, named after the field that holds the value.
                     Complete(value, owner, name, placeholders, depth - 1);
                 }
             }
@@ -169,7 +202,7 @@ public static class Designer
 
     static bool IsSerialized(FieldInfo field)
     {
-        if (field.IsStatic || field.IsInitOnly || field.IsLiteral || field.IsNotSerialized || typeof(Delegate).IsAssignableFrom(field.FieldType))
+        if (field.IsStatic || field.IsInitOnly || field.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(field.FieldType))
         {
             return false;
         }
@@ -188,7 +221,7 @@ public static class Designer
     /// </summary>
     static Object Placeholder(Type type, string name, Transform owner, int depth)
     {
-        if (typeof(Sprite).IsAssignableFrom(type) || typeof(AudioClip).IsAssignableFrom(type) || typeof(Material).IsAssignableFrom(type) || typeof(Texture).IsAssignableFrom(type))
+        if (type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Material))
         {
             return Blank(type, name);
         }

@@ -6,47 +6,52 @@ using static Designer;
 
 /// <summary>
 /// The project's assets as the editor keeps them: prefabs under one inactive root kept across
-/// scene loads (so they never run), ScriptableObjects and the data they hold. Made once by
-/// GameSetup.Start.
+/// scene loads (so they never run), and the ScriptableObjects and data that point at them.
 /// </summary>
 public class GameAssets
 {
     /// <summary>
-    /// The scene name that every level prefab loads.
+    /// The scene that every level loads.
     /// </summary>
     public const string GameSceneName = "Game";
 
     public readonly Transform root;
+    /// <summary>
+    /// Two of each; the first is unlocked from the start.
+    /// </summary>
     public readonly List<ShootingGun> guns = new List<ShootingGun>();
     public readonly List<ShootingRedDot> scopes = new List<ShootingRedDot>();
     public readonly List<ShootingBullet> bullets = new List<ShootingBullet>();
     /// <summary>
-    /// One per type, in the order of ShootingGameBooster.BoosterType.
+    /// One per type, in the order of the BoosterType enum.
     /// </summary>
     public readonly List<ShootingGameBooster> boosters = new List<ShootingGameBooster>();
     /// <summary>
-    /// Training levels 0-1 (group 0: bullets, no wind then wind) and 2-3 (group 1: time).
+    /// Group 0: 5 bullets without, then with wind; group 1 the same with 30 seconds. Each needs
+    /// the one before.
     /// </summary>
     public readonly List<GameLevel> trainingLevels = new List<GameLevel>();
     /// <summary>
-    /// Hunt levels 0-1 (group 0: any kill, then a head shot) and 2 (group 1: two animals).
+    /// Group 0: one kill of any organ, then a head shot; group 1: two kills. Hunt level i needs
+    /// training level i.
     /// </summary>
     public readonly List<GameLevel> huntLevels = new List<GameLevel>();
     public readonly GameLevel battleLevel;
-    public readonly GameLevelManager trainingManager;
-    public readonly GameLevelManager huntManager;
+    public readonly GameLevelManager trainingManager, huntManager;
     public readonly BattleStageManager stageManager;
     /// <summary>
-    /// Coin items for each booster and for gold, then one money item.
+    /// A coin item for each booster and one for gold, then a money item.
     /// </summary>
     public readonly List<StoreItemData> storeItems = new List<StoreItemData>();
-
     public readonly UI_GameLevel_LevelIcon levelIcon;
     public readonly UI_Hunt_GroupUI huntGroup;
     public readonly UI_Hunt_LevelUI huntLevel;
     public readonly UI_Arsenal_ItemUI arsenalCard;
     public readonly UI_Store_ItemUI storeCard;
     public readonly UI_StageRanking_ItemUI rankingRow;
+    /// <summary>
+    /// A star image that can be grayed.
+    /// </summary>
     public readonly GameObject star;
 
     public GameAssets()
@@ -57,40 +62,37 @@ public class GameAssets
         root = rootObject.transform;
 
         bullets.Add(Bullet("StandardBullet", 30, 0, true));
-        bullets.Add(Bullet("HeavyBullet", 60, 300, false));
+        bullets.Add(Bullet("HeavyBullet", 60, 30, false));
         guns.Add(Gun("HuntingRifle", 20, 0, true));
         guns.Add(Gun("SniperRifle", 50, 500, false));
         scopes.Add(Scope("RedDot4x", 40, 0, true));
         scopes.Add(Scope("Scope8x", 80, 400, false));
-        foreach (ShootingGameBooster.BoosterType type in new[] { ShootingGameBooster.BoosterType.ClearWind, ShootingGameBooster.BoosterType.MaxZoom, ShootingGameBooster.BoosterType.ScoreBouns })
+        for (int i = 0; i < 3; i++)
         {
-            ShootingGameBooster booster = Add<ShootingGameBooster>(root, type + "Booster");
-            booster.type = type;
-            booster.icon = Blank<Sprite>(type + "Icon");
+            ShootingGameBooster booster = Add<ShootingGameBooster>(root, (ShootingGameBooster.BoosterType)i + "Booster");
+            booster.type = (ShootingGameBooster.BoosterType)i;
+            booster.icon = Blank<Sprite>(booster.name);
             boosters.Add(booster);
+            storeItems.Add(StoreItem(booster.type.ToString(), 1, 20, StoreItemData.StoreItemBuyType.Coin, booster));
         }
+        storeItems.Add(StoreItem("Gold", 600, 500, StoreItemData.StoreItemBuyType.Coin, null));
+        storeItems.Add(StoreItem("GoldPack", 10000, 6, StoreItemData.StoreItemBuyType.Money, null));
 
-        trainingLevels.Add(RingLevel("TrainingLevel1", 0, 0, ShootingGameLimitType.Bullet, 0, null));
-        trainingLevels.Add(RingLevel("TrainingLevel2", 1, 0, ShootingGameLimitType.Bullet, 5, trainingLevels[0]));
-        trainingLevels.Add(RingLevel("TrainingLevel3", 2, 1, ShootingGameLimitType.Time, 0, trainingLevels[1]));
-        trainingLevels.Add(RingLevel("TrainingLevel4", 3, 1, ShootingGameLimitType.Time, 5, trainingLevels[2]));
-        huntLevels.Add(HuntLevel("HuntLevel1", 0, 0, false, 1, trainingLevels[0]));
-        huntLevels.Add(HuntLevel("HuntLevel2", 1, 0, true, 1, trainingLevels[1]));
-        huntLevels.Add(HuntLevel("HuntLevel3", 2, 1, false, 2, trainingLevels[2]));
+        for (int i = 0; i < 4; i++)
+        {
+            trainingLevels.Add(RingLevel("TrainingLevel" + (i + 1), i, i / 2, i % 2 * 5, i > 0 ? trainingLevels[i - 1] : null));
+            if (i < 3)
+            {
+                huntLevels.Add(HuntLevel("HuntLevel" + (i + 1), i, i / 2, i == 1, i == 2 ? 2 : 1, trainingLevels[i]));
+            }
+        }
         Chain(trainingLevels);
         Chain(huntLevels);
-        battleLevel = RingLevel("BattleLevel", 1, 2, ShootingGameLimitType.Bullet, 0, null);
+        battleLevel = RingLevel("BattleLevel", 1, 2, 0, null);
         battleLevel.gameMode = ShootingGameMode.Battle;
         trainingManager = Manager(trainingLevels);
         huntManager = Manager(huntLevels);
         stageManager = Stages();
-
-        for (int i = 0; i < boosters.Count; i++)
-        {
-            storeItems.Add(StoreItem(boosters[i].type.ToString(), 1, 20, StoreItemData.StoreItemBuyType.Coin, boosters[i]));
-        }
-        storeItems.Add(StoreItem("Gold", 600, 500, StoreItemData.StoreItemBuyType.Coin, null));
-        storeItems.Add(StoreItem("GoldPack", 10000, 6, StoreItemData.StoreItemBuyType.Money, null));
 
         levelIcon = UiPrefab<UI_GameLevel_LevelIcon>("LevelIcon", true);
         huntGroup = UiPrefab<UI_Hunt_GroupUI>("HuntGroup", true);
@@ -98,22 +100,13 @@ public class GameAssets
         arsenalCard = UiPrefab<UI_Arsenal_ItemUI>("ArsenalCard", true);
         storeCard = UiPrefab<UI_Store_ItemUI>("StoreCard", false);
         rankingRow = UiPrefab<UI_StageRanking_ItemUI>("RankingRow", false);
-        star = Star(root);
+        star = Child(root, "Star", typeof(Image), typeof(GUI_Materials));
+        star.GetComponent<Image>().sprite = Blank<Sprite>("Star");
     }
 
     /// <summary>
-    /// A star image that can be grayed, as the battle lobby shows per win.
-    /// </summary>
-    public static GameObject Star(Transform parent)
-    {
-        GameObject go = Child(parent, "Star", typeof(Image), typeof(GUI_Materials));
-        go.GetComponent<Image>().sprite = Blank<Sprite>("Star");
-        return go;
-    }
-
-    /// <summary>
-    /// A UI item: an Image (with a GUI_Button and GUI_Materials when clicked itself), its fields
-    /// wired with placeholders.
+    /// A UI item: an Image (with a GUI_Button when it is clicked itself) and GUI_Materials, its
+    /// fields wired with placeholders.
     /// </summary>
     T UiPrefab<T>(string name, bool clickable) where T : Component
     {
@@ -139,7 +132,7 @@ public class GameAssets
 
     ShootingBullet Bullet(string name, float windResistance, int price, bool unlocked)
     {
-        ShootingBullet bullet = Serialize(Item<ShootingBullet>(name, price, unlocked));
+        ShootingBullet bullet = Item<ShootingBullet>(name, price, unlocked);
         bullet.windResistance = Property("Wind Resistance", windResistance);
         return bullet;
     }
@@ -160,8 +153,8 @@ public class GameAssets
     }
 
     /// <summary>
-    /// A scope: the lens is a quad in its local XZ plane turned to face the eye, with a mask over
-    /// it that shrinks away while the gun is raised.
+    /// A scope: the lens is a quad in its local XZ plane turned to face the eye, under a mask
+    /// that shrinks away while the gun is raised.
     /// </summary>
     ShootingRedDot Scope(string name, float zoom, int price, bool unlocked)
     {
@@ -171,49 +164,42 @@ public class GameAssets
         scope.lens.transform.localEulerAngles = new Vector3(-90, 0, 0);
         scope.lens.sharedMaterial = Blank<Material>(name + "Lens");
         Mesh quad = new Mesh();
-        quad.vertices = new[] { new Vector3(-0.02f, 0, -0.02f), new Vector3(0.02f, 0, -0.02f), new Vector3(-0.02f, 0, 0.02f), new Vector3(0.02f, 0, 0.02f) };
+        quad.vertices = new[] { new Vector3(-0.02f, 0, -0.02f), new Vector3(0.02f, 0, -0.02f), new Vector3(-0.02f, 0, 0.02f),
+            new Vector3(0.02f, 0, 0.02f) };
         quad.uv = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(0, 1), new Vector2(1, 1) };
         quad.triangles = new[] { 0, 2, 1, 2, 3, 1 };
-        scope.lens.gameObject.AddComponent<MeshFilter>().mesh = quad;
+        scope.lens.gameObject.AddComponent<MeshFilter>().sharedMesh = quad;
         scope.lensMast = Add<MeshRenderer>(scope.lens.transform, "LensMask");
         scope.lensMast.sharedMaterial = Blank<Material>(name + "Mask");
         Tween(scope.lensMast.gameObject, Cyvotor_TweenRuntime.TweenType.Scale, Vector3.one, Vector3.zero);
-        return Serialize(scope);
+        return scope;
     }
 
-    /// <summary>
-    /// A tween runtime with one tween, as set up in the inspector.
-    /// </summary>
-    public static Cyvotor_TweenRuntime Tween(GameObject go, Cyvotor_TweenRuntime.TweenType type, Vector3 from, Vector3 to)
+    GameLevel Level(string name, int id, int group, ShootingGameGoalType goal, int[] starScores, GameLevel premise)
     {
-        Cyvotor_TweenRuntime tween = go.AddComponent<Cyvotor_TweenRuntime>();
-        tween.tweens = new List<Cyvotor_TweenRuntime.Tween> { new Cyvotor_TweenRuntime.Tween { type = type, from = from, to = to } };
-        return tween;
-    }
-
-    GameLevel Level(string name, int id, int group, ShootingGameGoalType goal, ShootingGameLimitType limit, GameLevel premise)
-    {
-        GameLevel level = Serialize(Add<GameLevel>(root, name));
+        GameLevel level = Add<GameLevel>(root, name);
         level.levelID = id;
         level.myGroupID = group;
         level.goalType = goal;
-        level.limitType = limit;
+        level.starScores = starScores;
         level.unlockPremise = premise;
         level.loadSceneName = GameSceneName;
         return level;
     }
 
     /// <summary>
-    /// A score level: one ring target 25 ahead on the crosshair; 5 bullets or 30 seconds.
+    /// A score level: one ring target 25 ahead on the crosshair, rings 10 (centre) to 1 over a
+    /// radius of 1; group 0 has 5 bullets, group 1 30 seconds, a battle (group 2) no limit of its own.
     /// </summary>
-    GameLevel RingLevel(string name, int id, int group, ShootingGameLimitType limit, float wind, GameLevel premise)
+    GameLevel RingLevel(string name, int id, int group, float wind, GameLevel premise)
     {
-        GameLevel level = Level(name, id, group, ShootingGameGoalType.Score, limit, premise);
-        level.bulletLimit = limit == ShootingGameLimitType.Bullet ? 5 : 0;
-        level.timeLimit = limit == ShootingGameLimitType.Time ? 30 : 0;
+        bool timed = group == 1;
+        GameLevel level = Level(name, id, group, ShootingGameGoalType.Score, timed ? new[] { 30, 60, 90 } : new[] { 20, 35, 45 }, premise);
+        level.limitType = timed ? ShootingGameLimitType.Time : ShootingGameLimitType.Bullet;
+        level.bulletLimit = group == 0 ? 5 : 0;
+        level.timeLimit = timed ? 30 : 0;
         level.haveWind = wind > 0;
         level.maxWindIntensity = wind;
-        level.starScores = limit == ShootingGameLimitType.Bullet ? new[] { 20, 35, 45 } : new[] { 30, 60, 90 };
         ShootingTargetSetting setting = Add<ShootingTargetSetting>(level.transform, "Targets");
         ShootingTarget target = Add<ShootingTarget>(setting.transform, "Target", new Vector3(0, 0, 25));
         target.targetType = ShootingTargetType.Ring;
@@ -233,16 +219,16 @@ public class GameAssets
     }
 
     /// <summary>
-    /// A kill level: deer standing in a live area ahead, the first with its head on the
-    /// crosshair, and a hide area off to the right where alerted deer run to.
+    /// A kill level with two more bullets than kills: deer in a live area ahead, the first with
+    /// its head on the crosshair and its body behind, and a hide area off to the right.
     /// </summary>
     GameLevel HuntLevel(string name, int id, int group, bool headShot, int kills, GameLevel premise)
     {
-        GameLevel level = Level(name, id, group, ShootingGameGoalType.Kill, ShootingGameLimitType.Bullet, premise);
+        GameLevel level = Level(name, id, group, ShootingGameGoalType.Kill, new[] { 100, 200, 300 }, premise);
         level.bulletLimit = kills + 2;
-        level.starScores = new[] { 100, 200, 300 };
         level.killGoalData = new KillGoalData { killCount = kills, isFixedOrgan = headShot, fixedOrgan = ShootingOrganTargetType.Head };
         ShootingTargetSetting setting = Add<ShootingTargetSetting>(level.transform, "Animals");
+        Vector3 leg = new Vector3(0.15f, 0.6f, 0.15f);
         for (int i = 0; i < kills; i++)
         {
             ShootingCharacters deer = Add<ShootingCharacters>(setting.transform, "Deer", new Vector3(i * 3, -1.5f, 25));
@@ -251,10 +237,10 @@ public class GameAssets
             Organ(deer, ShootingOrganTargetType.Head, new Vector3(0, 1.5f, 0), new Vector3(0.4f, 0.4f, 0.5f));
             Organ(deer, ShootingOrganTargetType.Neck, new Vector3(0, 1.1f, 0.3f), new Vector3(0.3f, 0.4f, 0.3f));
             Organ(deer, ShootingOrganTargetType.Body, new Vector3(0, 0.9f, 1.1f), new Vector3(0.8f, 0.6f, 1.4f));
-            Organ(deer, ShootingOrganTargetType.LeftArm, new Vector3(-0.25f, 0.3f, 0.5f), new Vector3(0.15f, 0.6f, 0.15f));
-            Organ(deer, ShootingOrganTargetType.RightArm, new Vector3(0.25f, 0.3f, 0.5f), new Vector3(0.15f, 0.6f, 0.15f));
-            Organ(deer, ShootingOrganTargetType.LeftLeg, new Vector3(-0.25f, 0.3f, 1.7f), new Vector3(0.15f, 0.6f, 0.15f));
-            Organ(deer, ShootingOrganTargetType.RightLeg, new Vector3(0.25f, 0.3f, 1.7f), new Vector3(0.15f, 0.6f, 0.15f));
+            Organ(deer, ShootingOrganTargetType.LeftArm, new Vector3(-0.25f, 0.3f, 0.5f), leg);
+            Organ(deer, ShootingOrganTargetType.RightArm, new Vector3(0.25f, 0.3f, 0.5f), leg);
+            Organ(deer, ShootingOrganTargetType.LeftLeg, new Vector3(-0.25f, 0.3f, 1.7f), leg);
+            Organ(deer, ShootingOrganTargetType.RightLeg, new Vector3(0.25f, 0.3f, 1.7f), leg);
             setting.moveTran = deer.transform;
         }
         Area(level, ShootingCharactersArea.AreaType.Live, new Vector3(0, -1.5f, 25));
@@ -280,9 +266,9 @@ public class GameAssets
 
     static void Chain(List<GameLevel> levels)
     {
-        for (int i = 0; i + 1 < levels.Count; i++)
+        for (int i = 1; i < levels.Count; i++)
         {
-            levels[i].nextLevel = levels[i + 1];
+            levels[i - 1].nextLevel = levels[i];
         }
     }
 
@@ -297,7 +283,7 @@ public class GameAssets
         {
             if (level.myGroupID == manager.groups.Count)
             {
-                manager.groups.Add(new GameLevelGroup { levels = new List<GameLevel>() });
+                manager.groups.Add(new GameLevelGroup());
             }
             manager.groups[level.myGroupID].levels.Add(level);
         }
@@ -305,13 +291,12 @@ public class GameAssets
     }
 
     /// <summary>
-    /// Bronze I-IV, Silver I-IV and Gold I-V, 3 stars each but the last, which takes all wins.
+    /// Bronze Ⅰ-Ⅳ, Silver Ⅰ-Ⅳ and Gold Ⅰ-Ⅴ, 3 stars each but the last, which takes every win left.
     /// </summary>
     static BattleStageManager Stages()
     {
         BattleStageManager manager = ScriptableObject.CreateInstance<BattleStageManager>();
         manager.battleStages = new List<BattleStage>();
-        string[] numbers = { "Ⅰ", "Ⅱ", "Ⅲ", "Ⅳ", "Ⅴ" };
         string[] ranks = { "Bronze", "Silver", "Gold" };
         int id = 0;
         for (int r = 0; r < ranks.Length; r++)
@@ -319,15 +304,15 @@ public class GameAssets
             BattleStage battleStage = new BattleStage();
             Set(battleStage, "m_name", new Jun_MultiLanguage { text = ranks[r] });
             List<BattleStage.Stage> stages = new List<BattleStage.Stage>();
-            int count = r == ranks.Length - 1 ? 5 : 4;
-            for (int i = 0; i < count; i++)
+            for (int i = 0; i < (r == 2 ? 5 : 4); i++)
             {
                 BattleStage.Stage stage = new BattleStage.Stage();
+                string stageName = ranks[r] + " " + "ⅠⅡⅢⅣⅤ"[i];
                 Set(stage, "m_stageID", r);
                 Set(stage, "m_id", id++);
-                Set(stage, "m_starCount", r == ranks.Length - 1 && i == count - 1 ? 0 : 3);
-                Set(stage, "m_icon", Blank<Sprite>(ranks[r] + numbers[i]));
-                Set(stage, "m_name", new Jun_MultiLanguage { text = ranks[r] + " " + numbers[i] });
+                Set(stage, "m_starCount", stageName == "Gold Ⅴ" ? 0 : 3);
+                Set(stage, "m_icon", Blank<Sprite>(stageName));
+                Set(stage, "m_name", new Jun_MultiLanguage { text = stageName });
                 stages.Add(stage);
             }
             Set(battleStage, "m_stages", stages);
@@ -338,6 +323,7 @@ public class GameAssets
 
     static StoreItemData StoreItem(string name, int count, int price, StoreItemData.StoreItemBuyType buyType, ShootingGameBooster booster)
     {
-        return new StoreItemData { name = name, icon = Blank<Sprite>(name), count = count, price = price, buyType = buyType, booster = booster };
+        return new StoreItemData { name = name, icon = Blank<Sprite>(name), count = count, price = price, buyType = buyType,
+            booster = booster };
     }
 }

@@ -12,10 +12,10 @@ public static class GameScene
     public static void Build(GameAssets assets)
     {
         new GameObject("GameController", typeof(GameController));
-        BuildPlayer();
+        BuildPlayer(assets);
         Add<BoxCollider>(null, "Ground", new Vector3(0, -2, 0)).size = new Vector3(200, 1, 200);
 
-        Transform canvas = MenuScene.Canvas();
+        Transform canvas = Canvas();
         canvas.gameObject.AddComponent<UI_GamingUIManager>();
         BuildGameUI(canvas, assets);
         UI_GameOperatingUI operating = Add<UI_GameOperatingUI>(canvas, "OperatingUI");
@@ -27,23 +27,26 @@ public static class GameScene
         lose.gameOverUI = Child(lose.transform, "GameOverUI");
         Label(lose.gameOverUI.transform, "Text", "游戏结束");
         Wire(lose);
-        MenuScene.AudioManager();
+        AudioManager();
     }
 
     /// <summary>
-    /// Player / CameraView / MainCamera, GunCamera and the Gun mount; breathe audio and the red
-    /// dot UI under the player.
+    /// Player / CameraView / MainCamera, GunCamera and the Gun mount, with the first items as its
+    /// inspector defaults; breathe audio and the red dot UI under the player.
     /// </summary>
-    static void BuildPlayer()
+    static void BuildPlayer(GameAssets assets)
     {
         ShootingPlayerController player = Add<ShootingPlayerController>(null, "Player");
+        player.gunControllerPrefab = assets.guns[0];
+        player.redDotPrefab = assets.scopes[0];
+        player.bulletPrefab = assets.bullets[0];
         Transform cameraView = Child(player.transform, "CameraView").transform;
         Camera mainCamera = Add<Camera>(cameraView, "MainCamera");
         mainCamera.gameObject.AddComponent<ShootingMainCamera>();
-        GameAssets.Tween(mainCamera.gameObject, Cyvotor_TweenRuntime.TweenType.FieldOfView, Vector3.one * 45, Vector3.one * 45);
+        Tween(mainCamera.gameObject, Cyvotor_TweenRuntime.TweenType.FieldOfView, Vector3.one * 45, Vector3.one * 45);
         mainCamera.gameObject.AddComponent<CameraShake>();
         Camera gunCamera = Add<Camera>(cameraView, "GunCamera");
-        GameAssets.Tween(gunCamera.gameObject, Cyvotor_TweenRuntime.TweenType.FieldOfView, Vector3.one * 45, Vector3.one * 45);
+        Tween(gunCamera.gameObject, Cyvotor_TweenRuntime.TweenType.FieldOfView, Vector3.one * 45, Vector3.one * 45);
         Child(cameraView, "Gun").transform.localPosition = new Vector3(0.1f, -0.1f, 0.3f);
         Set(player, "m_mainCamera", mainCamera);
         Set(player, "m_gunCamera", gunCamera);
@@ -66,7 +69,7 @@ public static class GameScene
     {
         UI_GameUI ui = Add<UI_GameUI>(canvas, "GameUI");
         Transform t = ui.transform;
-        ui.windUI = GameAssets.Tween(Child(t, "WindUI"), Cyvotor_TweenRuntime.TweenType.Scale, Vector3.zero, Vector3.one).gameObject;
+        ui.windUI = Pop(Child(t, "WindUI"));
         ui.arrowIcon = Add<Image>(ui.windUI.transform, "Arrow").transform;
         ui.windText = Add<Text>(ui.windUI.transform, "WindText");
         ui.gameLevelUI = Child(t, "GameLevelUI");
@@ -80,15 +83,15 @@ public static class GameScene
         ui.stars = new Cyvotor_TweenRuntime[3];
         for (int i = 0; i < 3; i++)
         {
-            ui.stars[i] = GameAssets.Tween(GameAssets.Star(ui.scoreSlider.transform), Cyvotor_TweenRuntime.TweenType.Scale, Vector3.zero, Vector3.one);
+            ui.stars[i] = Pop(Object.Instantiate(assets.star, ui.scoreSlider.transform)).GetComponent<Cyvotor_TweenRuntime>();
         }
 
         ui.battleUI = Panel(t, "BattleUI", "剩余回合", UI_ShowGameInfo.InfoType.RoundLeft);
         UI_Game_BattleUI battle = ui.battleUI.AddComponent<UI_Game_BattleUI>();
         battle.roundText = Add<Text>(ui.battleUI.transform, "RoundText");
-        GameAssets.Tween(battle.roundText.gameObject, Cyvotor_TweenRuntime.TweenType.Scale, Vector3.zero, Vector3.one);
+        Pop(battle.roundText.gameObject);
         Wire(battle);
-        ui.scoreHUDUI = GameAssets.Tween(Child(t, "ScoreHUD"), Cyvotor_TweenRuntime.TweenType.Scale, Vector3.zero, Vector3.one).gameObject;
+        ui.scoreHUDUI = Pop(Child(t, "ScoreHUD"));
         ui.hitScoreText = Add<Text>(ui.scoreHUDUI.transform, "HitScore");
         ui.alertUI = Child(t, "AlertUI");
         Label(ui.alertUI.transform, "Text", "猎物受惊了!");
@@ -96,9 +99,10 @@ public static class GameScene
         GUI_Button[] buttons = new GUI_Button[3];
         for (int i = 0; i < 3; i++)
         {
-            UI_GameUI_GameBoosterUI booster = Button(t, assets.boosters[i].type + "Button", "").gameObject.AddComponent<UI_GameUI_GameBoosterUI>();
-            booster.gameObject.AddComponent<GUI_Materials>();
-            booster.button = buttons[i] = booster.GetComponent<GUI_Button>();
+            buttons[i] = Button(t, assets.boosters[i].type + "Button", "");
+            buttons[i].gameObject.AddComponent<GUI_Materials>();
+            UI_GameUI_GameBoosterUI booster = buttons[i].gameObject.AddComponent<UI_GameUI_GameBoosterUI>();
+            booster.button = buttons[i];
             booster.booster = assets.boosters[i];
             booster.countUI = Child(booster.transform, "Count");
             booster.countText = Add<Text>(booster.countUI.transform, "CountText");
@@ -108,6 +112,14 @@ public static class GameScene
         ui.maxZoomButton = buttons[1];
         ui.scoreBounsButton = buttons[2];
         Wire(ui);
+    }
+
+    /// <summary>
+    /// A scale tween from nothing to full size, as the HUD's popups have.
+    /// </summary>
+    static GameObject Pop(GameObject go)
+    {
+        return Tween(go, Cyvotor_TweenRuntime.TweenType.Scale, Vector3.zero, Vector3.one).gameObject;
     }
 
     /// <summary>

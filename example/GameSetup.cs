@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -7,7 +8,7 @@ using UnityEngine;
 public static class GameSetup
 {
     /// <summary>
-    /// The main menu scene, loaded by name by the game itself.
+    /// The main menu scene, which the game itself loads by this name.
     /// </summary>
     public const string MenuSceneName = "Level";
 
@@ -17,30 +18,32 @@ public static class GameSetup
     public static GameAssets assets { get; private set; }
 
     /// <summary>
-    /// Starts the game afresh (PlayerPrefs are kept) with the main menu loaded; no frame has run.
+    /// Starts the game afresh, as a new player would (PlayerPrefs are kept), with the main menu
+    /// loaded and no frame run yet.
     /// </summary>
     public static void Start()
     {
         EngineHost.Reset();
-        // Statics start empty in a new player; the menu fills the chosen items and level again.
+        // The statics a new player starts with: nothing chosen yet, the Battle tab selected.
         GameController.gameLevelPrefab = null;
         GameController.gunPrefab = null;
         GameController.redDotPrefab = null;
         GameController.bulletPrefab = null;
         GameController.mPlayer = null;
         GameController.oPlayer = null;
-        assets = new GameAssets();
-        GameAssets built = assets;
+        FieldInfo selectedTab = typeof(UI_ButtonTabGroup).GetField("m_currentButtonID", BindingFlags.Static | BindingFlags.NonPublic);
+        selectedTab.SetValue(null, UI_ButtonTab.UIType.Battle);
+        GameAssets built = assets = new GameAssets();
         EngineHost.RegisterScene(MenuSceneName, () => MenuScene.Build(built));
         EngineHost.RegisterScene(GameAssets.GameSceneName, () => GameScene.Build(built));
         EngineHost.LoadScene(MenuSceneName);
     }
 
     /// <summary>
-    /// Starts the game and goes straight to the game scene with that level, as the menu's Play
-    /// does.
+    /// Loads the level's scene with that level at once, as the menu's Play does at the end of its
+    /// frame.
     /// </summary>
-    public static void StartLevel(GameLevel level)
+    public static void LoadLevel(GameLevel level)
     {
         GameController.gameLevelPrefab = level;
         EngineHost.LoadScene(level.loadSceneName);

@@ -41,25 +41,6 @@ public static class MenuScene
     }
 
     /// <summary>
-    /// A screen-space canvas of 1920x1080.
-    /// </summary>
-    public static Transform Canvas()
-    {
-        Canvas canvas = Add<Canvas>(null, "Canvas");
-        canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1920, 1080);
-        return canvas.transform;
-    }
-
-    /// <summary>
-    /// The scene's audio manager with its sound and music sources and the music clip.
-    /// </summary>
-    public static void AudioManager()
-    {
-        Cyvotor_AudioManager manager = Wire(Add<Cyvotor_AudioManager>(null, "AudioManager"));
-        manager.musicSource.clip = Blank<AudioClip>("music");
-    }
-
-    /// <summary>
     /// The five tabs in enum order, each an Image and a GUI_Button with "Name" and
     /// "Icon"/"IconImage" children.
     /// </summary>
@@ -130,7 +111,7 @@ public static class MenuScene
         ui.battleStageManager = assets.stageManager;
         ui.gameLevel = assets.battleLevel;
         ui.starRoot = Child(ui.transform, "Stars").transform;
-        ui.star = GameAssets.Star(ui.starRoot);
+        ui.star = Object.Instantiate(assets.star, ui.starRoot);
         ui.battleButton = Button(ui.transform, "BattleButton", "对战");
         ui.matchUI = Add<UI_Battle_MatchPlayerUI>(ui.transform, "MatchUI");
         ui.cancelConnectButton = Button(ui.matchUI.transform, "CancelButton", "取消");

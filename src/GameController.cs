@@ -102,14 +102,13 @@ public class GameController : Cyvotor_ComponentSingletonObject<GameController>
 
         if (m_gameLevel.gameMode == ShootingGameMode.Battle)
         {
-            // Without the lobby the players are missing; players that already hold rounds are
-            // left from an earlier battle. Either way new ones are made.
-            if (mPlayer == null || mPlayer.GetRoundData(0) != null)
+            // Without the lobby the players are missing, so they are made here.
+            if (mPlayer == null)
             {
                 mPlayer = new ShootingPlayer();
                 mPlayer.SetRandomName();
             }
-            if (oPlayer == null || oPlayer.GetRoundData(0) != null)
+            if (oPlayer == null)
             {
                 oPlayer = new ShootingPlayer();
                 oPlayer.SetRandomName();
