@@ -10,6 +10,8 @@ public static class Program
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
         GameSetup.Start();
+        // The first frame, as the player shows the menu before a finger can touch it.
+        UnityEngine.EngineHost.Step();
         Commands commands = new Commands();
         string line;
         while (!commands.quit && (line = Console.ReadLine()) != null)
