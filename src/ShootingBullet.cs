@@ -35,7 +35,8 @@ public class ShootingBullet : ShootingItem
             return;
         }
         // Read every frame: the position is local to its target, so a moving animal is followed.
-        Vector3 hitPosition = m_fireData.GetHitPosition(m_fireData.targetPositions.Count - 1);
+        // A shot with no position at all (an AI miss) flies to the zero that FireData gives.
+        Vector3 hitPosition = m_fireData.GetHitPosition(Mathf.Max(m_fireData.targetPositions.Count - 1, 0));
         transform.position = Vector3.MoveTowards(transform.position, hitPosition, speed * Time.deltaTime);
         if (transform.position == hitPosition)
         {
