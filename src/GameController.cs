@@ -87,6 +87,10 @@ public class GameController : Cyvotor_ComponentSingletonObject<GameController>
     }
 
     private ShootingPlayerController playerController;
+    /// <summary>
+    /// The level's animals, found once: they stay in the level, dead or run out.
+    /// </summary>
+    private ShootingCharacters[] characters;
     private bool isPlayStarted;
 
     public override void Awake()
@@ -95,6 +99,7 @@ public class GameController : Cyvotor_ComponentSingletonObject<GameController>
         m_gameLevel = Instantiate(gameLevelPrefab);
         m_gameLevel.LoadData();
         m_targetSetting = m_gameLevel.GetComponentInChildren<ShootingTargetSetting>();
+        characters = m_gameLevel.GetComponentsInChildren<ShootingCharacters>();
         if (m_gameLevel.haveWind) m_gameWind = new ShootingWind();
         m_gamingData.maxKillCount = m_gameLevel.killGoalData.killCount;
         m_gamingData.gameTimeFloatLeft = m_gameLevel.timeLimit;
@@ -179,7 +184,6 @@ public class GameController : Cyvotor_ComponentSingletonObject<GameController>
         else
         {
             // The shot is heard by every animal; Alert() leaves dead ones alone.
-            ShootingCharacters[] characters = gameLevel.GetComponentsInChildren<ShootingCharacters>();
             for (int i = 0; i < characters.Length; i++)
             {
                 characters[i].Alert();
@@ -212,7 +216,6 @@ public class GameController : Cyvotor_ComponentSingletonObject<GameController>
     {
         if (gameStatus != GameStatus.Gaming) return;
 
-        ShootingCharacters[] characters = gameLevel.GetComponentsInChildren<ShootingCharacters>();
         for (int i = 0; i < characters.Length; i++)
         {
             ShootingCharacters.CharactersStatus status = characters[i].status;
@@ -255,7 +258,6 @@ public class GameController : Cyvotor_ComponentSingletonObject<GameController>
     /// </summary>
     private bool IsCharactersGone()
     {
-        ShootingCharacters[] characters = gameLevel.GetComponentsInChildren<ShootingCharacters>();
         for (int i = 0; i < characters.Length; i++)
         {
             if (characters[i].status != ShootingCharacters.CharactersStatus.Dead && !characters[i].isRunOut) return false;
