@@ -190,7 +190,7 @@ public class ShootingCharacters : MonoBehaviour
             }
             else
             {
-                status = CharactersStatus.Run;
+                Run();
             }
         }
     }

@@ -78,21 +78,21 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
         {
             case ShootingGameMode.Levels:
                 pauseButton.gameObject.SetActive(true);
+                // The slider and the star marks are scaled against the three-star score.
+                maxScore = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(3);
+                float width = scoreSlider.GetComponent<RectTransform>().sizeDelta.x;
+                for (int i = 0; i < stars.Length; i++)
+                {
+                    float starScore = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(i + 1);
+                    // Example: star scores 300/600/1000 with width 800 place the first
+                    // star at 0.3*800 - 400 = -160 and the third at +400.
+                    float posX = starScore / maxScore;
+                    stars[i].transform.localPosition = new Vector3((posX*width)-width*0.5f, 40, 0);
+
+                }
                 switch (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.limitType)
                 {
                     case ShootingGameLimitType.Bullet:
-                        // The slider and the star marks are scaled against the three-star score.
-                        maxScore = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(3);
-                        float width = scoreSlider.GetComponent<RectTransform>().sizeDelta.x;
-                        for (int i = 0; i < stars.Length; i++)
-                        {
-                            float starScore = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(i + 1);
-                            // Example: star scores 300/600/1000 with width 800 place the first
-                            // star at 0.3*800 - 400 = -160 and the third at +400.
-                            float posX = starScore / maxScore;
-                            stars[i].transform.localPosition = new Vector3((posX*width)-width*0.5f, 40, 0);
-
-                        }
                         bulletUI.SetActive(true);
                         break;
                     case ShootingGameLimitType.Time:

@@ -67,6 +67,10 @@ public class UI_LevelLoseUI : Cyvotor_ComponentSingletonObject<UI_LevelLoseUI>
 
     private void watchVideoButton_OnClick(GameObject go)
     {
+        if (watchVideo)
+        {
+            return;
+        }
         ExternalAndroidController.Inter.ObAd();
         RewardedVideo();
     }

@@ -138,8 +138,11 @@ public class GameJobTests : GameTest
         Play(assets.trainingLevels[2]);
         Assert.False(Active("BulletUI"));
         Assert.Equal("30", Text("TimeLeft"));
+        Assert.Equal(0f, Find<Slider>("ScoreSlider").value);
+        Shoot();
+        Assert.Equal(10f / 90, Find<Slider>("ScoreSlider").value, 3);
         EngineHost.Run(5);
-        Assert.Equal("25", Text("TimeLeft"));
+        Assert.Equal("24", Text("TimeLeft"));
     }
 
     /// <summary>
@@ -199,6 +202,9 @@ public class GameJobTests : GameTest
         Shoot();
         Shoot();
         Assert.True(Active("GameOverUI"));
+        Do("click watchVideoButton");
+        Assert.True(Active("LevelLoseUI"));
+        Assert.Equal(GameStatus.LevelLose, game.gameStatus);
     }
 
     /// <summary>
@@ -240,6 +246,15 @@ public class GameJobTests : GameTest
         Assert.Equal("命中 头部", Text("HitScore"));
         Assert.Equal("击杀:1/1", Text("KillInfo"));
         Assert.Equal(GameStatus.LevelComplete, game.gameStatus);
+
+        Play(assets.huntLevels[0]);
+        ShootingCharacters wounded = game.gameLevel.GetComponentInChildren<ShootingCharacters>();
+        Look(0, -1.8f);
+        Shoot();
+        Assert.Equal("命中 躯干", Text("HitScore"));
+        EngineHost.Run(1);
+        Assert.Equal(GameStatus.Gaming, game.gameStatus);
+        Assert.Equal(ShootingCharacters.CharactersStatus.Run, wounded.status);
 
         Play(assets.huntLevels[2]);
         ShootingCharacters[] deer = game.gameLevel.GetComponentsInChildren<ShootingCharacters>();
