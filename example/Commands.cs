@@ -34,7 +34,8 @@ public class Commands
     }
 
     /// <summary>
-    /// Echoes and runs one command line; prints and returns what the command itself printed.
+    /// Echoes and runs one command line; prints and returns what the command itself printed: the
+    /// usage for its own bad words, or why it found nothing to act on.
     /// </summary>
     public string Run(string line)
     {
@@ -82,36 +83,61 @@ public class Commands
                 Input.SetMouse(false, mouse);
                 break;
             case "click":
-                Get<Button>(w[1]).OnPointerClick(pointer);
+                Button button = Get<Button>(w[1]);
+                Play(() => button.OnPointerClick(pointer));
                 break;
             case "toggle":
-                Get<Toggle>(w[1]).isOn = w[2] == "on";
+                Toggle toggle = Get<Toggle>(w[1]);
+                bool on = w[2] == "on";
+                Play(() => toggle.isOn = on);
                 break;
             case "select":
-                Get<Dropdown>(w[1]).value = (int)Number(w[2]);
+                Dropdown dropdown = Get<Dropdown>(w[1]);
+                int index = (int)Number(w[2]);
+                Play(() => dropdown.value = index);
                 break;
             case "drag":
                 GameObject target = Get<Transform>(w[1]).gameObject;
-                foreach (IBeginDragHandler handler in target.GetComponents<IBeginDragHandler>())
+                Vector2 delta = new Vector2(Number(w[2]), Number(w[3]));
+                Play(() =>
                 {
-                    handler.OnBeginDrag(pointer);
-                }
-                pointer.position += new Vector2(Number(w[2]), Number(w[3]));
-                foreach (IDragHandler handler in target.GetComponents<IDragHandler>())
-                {
-                    handler.OnDrag(pointer);
-                }
-                EngineHost.Step();
-                foreach (IEndDragHandler handler in target.GetComponents<IEndDragHandler>())
-                {
-                    handler.OnEndDrag(pointer);
-                }
+                    foreach (IBeginDragHandler handler in target.GetComponents<IBeginDragHandler>())
+                    {
+                        handler.OnBeginDrag(pointer);
+                    }
+                    pointer.position += delta;
+                    foreach (IDragHandler handler in target.GetComponents<IDragHandler>())
+                    {
+                        handler.OnDrag(pointer);
+                    }
+                    EngineHost.Step();
+                    foreach (IEndDragHandler handler in target.GetComponents<IEndDragHandler>())
+                    {
+                        handler.OnEndDrag(pointer);
+                    }
+                });
                 break;
             default:
                 return Usage;
         }
         EngineHost.Step();
         return "";
+    }
+
+    /// <summary>
+    /// Runs the game's code behind an input; an exception it throws is reported as the engine
+    /// reports one thrown in a frame.
+    /// </summary>
+    static void Play(Action input)
+    {
+        try
+        {
+            input();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+        }
     }
 
     /// <summary>

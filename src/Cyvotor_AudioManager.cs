@@ -47,7 +47,7 @@ public class Cyvotor_AudioManager : MonoBehaviour
     /// </summary>
     public void Play(Cyvotor_AudioSetting setting)
     {
-        if (soundOff || setting == null || setting.clip == null || soundSource == null)
+        if (soundOff || setting == null || setting.clip == null)
         {
             return;
         }
@@ -56,10 +56,6 @@ public class Cyvotor_AudioManager : MonoBehaviour
 
     private void ResetMusic()
     {
-        if (musicSource == null)
-        {
-            return;
-        }
         musicSource.loop = true;
         if (musiceOff)
         {

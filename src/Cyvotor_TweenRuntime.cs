@@ -30,11 +30,6 @@ public class Cyvotor_TweenRuntime : MonoBehaviour
     private bool m_isPlaying;
     private Camera m_camera;
 
-    public bool isPlaying
-    {
-        get { return m_isPlaying; }
-    }
-
     /// <summary>
     /// Enables the component (it may have been disabled to stop it) and starts from time 0.
     /// </summary>

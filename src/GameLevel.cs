@@ -83,15 +83,11 @@ public class GameLevel : MonoBehaviour
     }
 
     /// <summary>
-    /// Score needed for 1 to 3 stars; 0 outside that range.
+    /// Score needed for 1 to 3 stars.
     /// </summary>
     public int GetStarScore(int star)
     {
-        if (star >= 1 && star <= starScores.Length)
-        {
-            return starScores[star - 1];
-        }
-        return 0;
+        return starScores[star - 1];
     }
 
     public GameLevel GetNextLevel()

@@ -13,15 +13,8 @@ public class GameLevelGroup
         get { return levels.Count; }
     }
 
-    /// <summary>
-    /// Null for an index out of range.
-    /// </summary>
     public GameLevel GetLevel(int index)
     {
-        if (index >= 0 && index < levels.Count)
-        {
-            return levels[index];
-        }
-        return null;
+        return levels[index];
     }
 }

@@ -13,15 +13,8 @@ public class GameLevelManager : ScriptableObject
         get { return groups.Count; }
     }
 
-    /// <summary>
-    /// Null for an index out of range.
-    /// </summary>
     public GameLevelGroup GetGroup(int index)
     {
-        if (index >= 0 && index < groups.Count)
-        {
-            return groups[index];
-        }
-        return null;
+        return groups[index];
     }
 }

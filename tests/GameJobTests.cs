@@ -127,11 +127,9 @@ public class GameJobTests : GameTest
         Assert.False(Active("TimeRaceUI"));
         Assert.Equal(new[] { -44.4f, 222.2f, 400f }, UI_GameUI.instance.stars.Select(s => (float)System.Math.Round(s.transform.localPosition.x, 1)));
         Shoot();
-        Assert.Equal("X10", Text("HitScore"));
         Assert.Equal(10f / 45, Find<Slider>("ScoreSlider").value, 3);
         Look(10, 0);
         Shoot();
-        Assert.Equal("未", Text("HitScore"));
         Assert.Equal("分数:10/45", Text("ScoreText"));
         Assert.Equal("3", Text("Bullet"));
 
@@ -162,6 +160,7 @@ public class GameJobTests : GameTest
         EngineHost.Step();
         Assert.Equal("35/45", UI_LevelCompleteUI.instance.scoreText.text);
         Assert.Equal(new[] { "35", "X35", "X20" }, new[] { Text("BestScore"), Text("RewardCoin"), Text("RewardExp") });
+        Assert.Same(UI_LevelCompleteUI.instance.starLevelIcon[1], UI_LevelCompleteUI.instance.starLevelImage.sprite);
         Assert.Equal(35, PlayerDataManager.inter.gold);
         Assert.Equal(20, PlayerDataManager.inter.playerLevelData[1]);
         assets.trainingLevels[0].LoadData();

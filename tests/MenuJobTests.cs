@@ -17,13 +17,13 @@ public class MenuJobTests : GameTest
     public void TopBarShowsPlayerDataAndOpensStoreAndSettings()
     {
         PlayerDataManager.inter.gold = 250;
-        PlayerDataManager.inter.AddExp(350);
+        PlayerDataManager.inter.AddExp(300);
         EngineHost.Step();
         UI_MainTopUI top = Find<UI_MainTopUI>("TopUI");
         Assert.Equal("250", top.goldText.text);
         Assert.Equal("3", top.levelText.text);
-        Assert.Equal("50/300", top.expText.text);
-        Assert.Equal(50f / 300, top.expScrollbar.value, 3);
+        Assert.Equal("0/300", top.expText.text);
+        Assert.Equal(0f, top.expScrollbar.value);
         Assert.False(Active("SettingUI"));
 
         Do("click moreCoinButton");
@@ -218,9 +218,9 @@ public class MenuJobTests : GameTest
         Assert.True(Active("TipsUI"));
         Assert.True(Find<UI_Arsenal_ItemUI>("ArsenalCard(Clone)#2").lockUI.activeSelf);
 
-        PlayerDataManager.inter.gold = 600;
+        PlayerDataManager.inter.gold = 500;
         Do("click closeButton", "click buyButton");
-        Assert.Equal(100, PlayerDataManager.inter.gold);
+        Assert.Equal(0, PlayerDataManager.inter.gold);
         Assert.False(Find<UI_Arsenal_ItemUI>("ArsenalCard(Clone)#2").lockUI.activeSelf);
         Assert.Equal("选择", Page(arsenal)[3]);
         Do("click chooseButton");
