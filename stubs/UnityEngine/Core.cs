@@ -8,28 +8,24 @@ namespace UnityEngine;
 
 public static class Time
 {
-    internal static double s_time, s_unscaledTime;
+    internal static double s_time;
     static float s_timeScale = 1;
     public static float time => (float)s_time;
-    public static float unscaledTime => (float)s_unscaledTime;
     public static float deltaTime { get; private set; }
-    public static float unscaledDeltaTime { get; private set; }
     public static int frameCount { get; private set; }
     public static float timeScale { get => s_timeScale; set => s_timeScale = Math.Max(0, value); }
 
     internal static void Advance(float unscaledDelta)
     {
         frameCount++;
-        unscaledDeltaTime = unscaledDelta;
         deltaTime = unscaledDelta * s_timeScale;
-        s_unscaledTime += unscaledDelta;
         s_time += deltaTime;
     }
     internal static void Reset()
     {
-        s_time = s_unscaledTime = 0;
+        s_time = 0;
         s_timeScale = 1;
-        deltaTime = unscaledDeltaTime = 0;
+        deltaTime = 0;
         frameCount = 0;
     }
 }
@@ -75,12 +71,11 @@ public static class Screen
     }
 }
 
-public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 public static class Application
 {
     public static bool isPlaying => true;
-    public static int targetFrameRate { get; set; } = -1;
     /// <summary>Host or test: the reachability to report; null reads the machine's interfaces.</summary>
     public static NetworkReachability? reachabilityOverride;
 
@@ -110,15 +105,8 @@ public static class PlayerPrefs
 {
     static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
     public static int GetInt(string key, int defaultValue = 0) => s_values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-    public static float GetFloat(string key, float defaultValue = 0) => s_values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-    public static string GetString(string key, string defaultValue = "") => s_values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
     public static void SetInt(string key, int value) { s_values[key] = value; }
-    public static void SetFloat(string key, float value) { s_values[key] = value; }
-    public static void SetString(string key, string value) { s_values[key] = value ?? ""; }
-    public static bool HasKey(string key) => s_values.ContainsKey(key);
-    public static void DeleteKey(string key) { s_values.Remove(key); }
     public static void DeleteAll() { s_values.Clear(); }
-    public static void Save() { }
 }
 
 /// <summary>Log lines go to standard output, warnings and errors with a prefix.</summary>
@@ -135,7 +123,6 @@ public static class Debug
     }
     // Drawing is for the editor's scene view; nothing is drawn here.
     public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0) { }
-    public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0) { }
 }
 
 /// <summary>Editor drawing; the engine never calls OnDrawGizmos here.</summary>
@@ -149,25 +136,6 @@ public static class Gizmos
 [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-public sealed class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 [AttributeUsage(AttributeTargets.Field)]
-public sealed class TooltipAttribute : Attribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-public sealed class SpaceAttribute : Attribute { public readonly float height; public SpaceAttribute() { height = 8; } public SpaceAttribute(float height) { this.height = height; } }
-[AttributeUsage(AttributeTargets.Field)]
-public sealed class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-[AttributeUsage(AttributeTargets.Field)]
-public sealed class TextAreaAttribute : Attribute
-{
-    public readonly int minLines, maxLines;
-    public TextAreaAttribute() { minLines = 3; maxLines = 3; }
-    public TextAreaAttribute(int minLines, int maxLines) { this.minLines = minLines; this.maxLines = maxLines; }
-}
-/// <summary>AddComponent first adds the listed components when the object lacks them.</summary>
-[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-public sealed class RequireComponent : Attribute
-{
-    public Type m_Type0, m_Type1;
-    public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-    public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-}
+public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }

@@ -51,9 +51,6 @@ public static class EngineHost
         Engine.LoadSceneNow(name);
     }
 
-    public static void BeginSceneBuild() { Engine.BeginDefer(); }
-    public static void EndSceneBuild() { Engine.EndDefer(); }
-
     /// <summary>One frame: Start, Update, engine behaviours, coroutines, LateUpdate, layout,
     /// destroys, then a scene load requested through SceneManager.</summary>
     public static void Step(float unscaledDelta = 1f / 30f) { Engine.Frame(unscaledDelta); }

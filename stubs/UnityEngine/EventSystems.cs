@@ -5,11 +5,9 @@ namespace UnityEngine.EventSystems;
 
 public class UIBehaviour : MonoBehaviour
 {
-    protected virtual void Awake() { }
     protected virtual void OnEnable() { }
     protected virtual void Start() { }
     protected virtual void OnDisable() { }
-    protected virtual void OnDestroy() { }
     public virtual bool IsActive() => isActiveAndEnabled;
 }
 
@@ -35,13 +33,10 @@ public class PointerEventData
 {
     public PointerEventData(EventSystem eventSystem) { }
     public Vector2 position { get; set; }
-    public Vector2 delta { get; set; }
 }
 
 public interface IEventSystemHandler { }
 public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
 public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }

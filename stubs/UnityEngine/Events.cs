@@ -11,13 +11,11 @@ public delegate void UnityAction<T0>(T0 arg0);
 public abstract class UnityEventBase
 {
     internal readonly List<Delegate> m_listeners = new List<Delegate>();
-    public void RemoveAllListeners() { m_listeners.Clear(); }
 }
 
 public class UnityEvent : UnityEventBase
 {
     public void AddListener(UnityAction call) { m_listeners.Add(call); }
-    public void RemoveListener(UnityAction call) { m_listeners.Remove(call); }
     public void Invoke()
     {
         foreach (Delegate d in m_listeners.ToArray()) ((UnityAction)d)();
@@ -27,7 +25,6 @@ public class UnityEvent : UnityEventBase
 public class UnityEvent<T0> : UnityEventBase
 {
     public void AddListener(UnityAction<T0> call) { m_listeners.Add(call); }
-    public void RemoveListener(UnityAction<T0> call) { m_listeners.Remove(call); }
     public void Invoke(T0 arg0)
     {
         foreach (Delegate d in m_listeners.ToArray()) ((UnityAction<T0>)d)(arg0);

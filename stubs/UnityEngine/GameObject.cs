@@ -14,7 +14,6 @@ public sealed class GameObject : Object
     internal readonly List<Component> m_components = new List<Component>();
     internal readonly Transform m_transform;
     [SerializeField] internal int m_layer;
-    [SerializeField] internal string m_tag = "Untagged";
 
     public GameObject() : this("New Game Object", true) { }
     public GameObject(string name) : this(name, true) { }
@@ -34,8 +33,6 @@ public sealed class GameObject : Object
     public GameObject gameObject => this;
     public Transform transform => m_transform;
     public int layer { get => m_layer; set => m_layer = value; }
-    public string tag { get => m_tag; set => m_tag = value; }
-    public bool CompareTag(string t) => m_tag == t;
     public bool activeSelf => m_activeSelf;
     public bool activeInHierarchy
     {
@@ -62,16 +59,6 @@ public sealed class GameObject : Object
         if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
             throw new ArgumentException("AddComponent: " + type + " is not a concrete Component");
         if (typeof(Transform).IsAssignableFrom(type)) return m_transform;
-        if (Engine.s_cloning == 0)
-        {
-            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1 })
-                {
-                    if (req != null && GetComponent(req) == null) AddComponent(req);
-                }
-            }
-        }
         var c = (Component)Activator.CreateInstance(type, true);
         c.m_gameObject = this;
         c.m_seq = ++Engine.s_seq;
@@ -106,13 +93,11 @@ public sealed class GameObject : Object
         }
         return list.ToArray();
     }
-    public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
     public T GetComponentInChildren<T>(bool includeInactive)
     {
         T[] all = GetComponentsInChildren<T>(includeInactive);
         return all.Length > 0 ? all[0] : default;
     }
-    public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
     public T[] GetComponentsInChildren<T>(bool includeInactive)
     {
         var list = new List<T>();
@@ -152,14 +137,11 @@ public class Component : Object
     internal virtual bool isEnabledSelf => true;
 
     public T GetComponent<T>() => m_gameObject.GetComponent<T>();
-    public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
     public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
     public T GetComponentInChildren<T>() => m_gameObject.GetComponentInChildren<T>(false);
-    public T GetComponentInChildren<T>(bool includeInactive) => m_gameObject.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>() => m_gameObject.GetComponentsInChildren<T>(false);
     public T[] GetComponentsInChildren<T>(bool includeInactive) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
     public T GetComponentInParent<T>() => m_gameObject.GetComponentInParent<T>(false);
-    public T GetComponentInParent<T>(bool includeInactive) => m_gameObject.GetComponentInParent<T>(includeInactive);
 }
 
 public class Behaviour : Component
@@ -197,17 +179,6 @@ public class MonoBehaviour : Behaviour
         Engine.s_coroutines.Add(c);
         Engine.Advance(c);
         return c;
-    }
-    public void StopCoroutine(Coroutine routine)
-    {
-        if (routine != null) routine.m_done = true;
-    }
-    public void StopCoroutine(IEnumerator routine)
-    {
-        foreach (Coroutine c in Engine.s_coroutines)
-        {
-            if (c.m_owner == this && c.m_routine == routine) c.m_done = true;
-        }
     }
     public void StopAllCoroutines()
     {

@@ -31,8 +31,6 @@ public class NavMeshAgent : Behaviour
     public float speed { get => m_speed; set => m_speed = value; }
     public float stoppingDistance { get => m_stoppingDistance; set => m_stoppingDistance = value; }
     public bool isStopped { get; set; }
-    public Vector3 velocity { get; private set; }
-    public Vector3 destination { get => m_hasPath ? m_destination : transform.position; set => SetDestination(value); }
     /// <summary>Straight-line distance left to the destination (0 with none).</summary>
     public float remainingDistance => m_hasPath ? Vector3.Distance(transform.position, m_destination) : 0;
 
@@ -45,7 +43,6 @@ public class NavMeshAgent : Behaviour
 
     internal override void EngineUpdate()
     {
-        velocity = Vector3.zero;
         if (!m_hasPath || isStopped || Time.deltaTime <= 0) return;
         Vector3 pos = transform.position, to = m_destination - pos;
         float left = to.magnitude - m_stoppingDistance;
@@ -53,7 +50,6 @@ public class NavMeshAgent : Behaviour
         float step = Math.Min(m_speed * Time.deltaTime, left);
         Vector3 dir = to / to.magnitude;
         transform.position = pos + dir * step;
-        velocity = dir * (step / Time.deltaTime);
         Vector3 flat = new Vector3(dir.x, 0, dir.z);
         if (flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(flat);
     }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not the project's code): the base Object with destroyed-equals-null,
-// Instantiate (deep clone of a hierarchy with references remapped), Destroy and the object searches.
+// Instantiate (deep clone of a hierarchy with references remapped) and Destroy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -32,14 +32,12 @@ public class Object
         return an || bn ? an && bn : ReferenceEquals(a, b);
     }
     public static bool operator !=(Object a, Object b) => !(a == b);
-    public static implicit operator bool(Object o) => !IsNull(o);
 
     /// <summary>Copy of a non-scene object (material, mesh, ...) for Instantiate.</summary>
     internal virtual Object CloneObject() => (Object)MemberwiseClone();
 
     // ---------------------------------------------------------------- Instantiate
 
-    public static Object Instantiate(Object original) => Instantiate(original, null);
     public static Object Instantiate(Object original, Transform parent)
     {
         if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -166,7 +164,7 @@ public class Object
         return v;
     }
 
-    // ---------------------------------------------------------------- Destroy and search
+    // ---------------------------------------------------------------- Destroy
 
     public static void Destroy(Object obj) => Destroy(obj, 0);
     public static void Destroy(Object obj, float t)
@@ -179,26 +177,6 @@ public class Object
     {
         GameObject go = target as GameObject ?? (target as Component)?.gameObject;
         if (go != null) go.transform.root.gameObject.m_dontDestroyOnLoad = true;
-    }
-
-    public static T FindObjectOfType<T>() where T : Object
-    {
-        T[] all = FindObjectsOfType<T>();
-        return all.Length > 0 ? all[0] : null;
-    }
-    public static T[] FindObjectsOfType<T>() where T : Object
-    {
-        var list = new List<T>();
-        foreach (GameObject go in Engine.s_objects)
-        {
-            if (IsNull(go) || !go.activeInHierarchy) continue;
-            if (go is T g) list.Add(g);
-            foreach (Component c in go.m_components)
-            {
-                if (c is T t && !IsNull(c)) list.Add(t);
-            }
-        }
-        return list.ToArray();
     }
 }
 

@@ -7,7 +7,6 @@ namespace UnityEngine;
 public class Collider : Component
 {
     [SerializeField] internal bool m_enabled = true;
-    public bool enabled { get => m_enabled; set => m_enabled = value; }
     /// <summary>Entry distance of the ray, or null when it misses (or starts inside).</summary>
     internal virtual float? Intersect(Ray ray) => null;
 }
@@ -16,7 +15,6 @@ public class BoxCollider : Collider
 {
     [SerializeField] internal Vector3 m_center;
     [SerializeField] internal Vector3 m_size = Vector3.one;
-    public Vector3 center { get => m_center; set => m_center = value; }
     public Vector3 size { get => m_size; set => m_size = value; }
 
     internal override float? Intersect(Ray ray)
@@ -51,9 +49,7 @@ public class BoxCollider : Collider
 public struct RaycastHit
 {
     public Vector3 point { get; set; }
-    public float distance { get; set; }
     public Collider collider { get; set; }
-    public Transform transform => collider != null ? collider.transform : null;
 }
 
 public static class Physics
@@ -74,21 +70,9 @@ public static class Physics
                 if (!(c is Collider col) || !col.m_enabled || c.m_destroyed) continue;
                 float? dist = col.Intersect(ray);
                 if (dist.HasValue && dist.Value <= maxDistance)
-                    hits.Add(new RaycastHit { point = ray.GetPoint(dist.Value), distance = dist.Value, collider = col });
+                    hits.Add(new RaycastHit { point = ray.GetPoint(dist.Value), collider = col });
             }
         }
         return hits.ToArray();
-    }
-
-    /// <summary>The nearest hit.</summary>
-    public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-    {
-        hitInfo = default;
-        bool found = false;
-        foreach (RaycastHit h in RaycastAll(ray, maxDistance, layerMask))
-        {
-            if (!found || h.distance < hitInfo.distance) { hitInfo = h; found = true; }
-        }
-        return found;
     }
 }

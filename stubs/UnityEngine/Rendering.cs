@@ -1,23 +1,18 @@
 // Stand-in for the Unity engine (not the project's code): cameras, meshes, materials, textures,
-// sprites, audio and animator state. Nothing is drawn or heard: the state is kept so that the game
+// sprites, audio and the animator. Nothing is drawn or heard: the state is kept so that the game
 // can read it back, and played clips print one line.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine;
 
 public class Camera : Behaviour
 {
     [SerializeField] internal float m_fieldOfView = 60;
-    [SerializeField] internal float m_nearClipPlane = 0.3f;
-    [SerializeField] internal float m_farClipPlane = 1000;
     [SerializeField] internal Rect m_rect = new Rect(0, 0, 1, 1);
     [SerializeField] internal RenderTexture m_targetTexture;
     float m_aspect = -1;
 
     public float fieldOfView { get => m_fieldOfView; set => m_fieldOfView = value; }
-    public float nearClipPlane { get => m_nearClipPlane; set => m_nearClipPlane = value; }
-    public float farClipPlane { get => m_farClipPlane; set => m_farClipPlane = value; }
     public Rect rect { get => m_rect; set => m_rect = value; }
     public RenderTexture targetTexture { get => m_targetTexture; set => m_targetTexture = value; }
     /// <summary>Width over height of what it renders to, unless set.</summary>
@@ -30,18 +25,6 @@ public class Camera : Behaviour
             return Screen.width * m_rect.width / (Screen.height * m_rect.height);
         }
         set => m_aspect = value;
-    }
-    /// <summary>The first enabled camera tagged "MainCamera".</summary>
-    public static Camera main
-    {
-        get
-        {
-            foreach (Camera c in FindObjectsOfType<Camera>())
-            {
-                if (c.isActiveAndEnabled && c.gameObject.CompareTag("MainCamera")) return c;
-            }
-            return null;
-        }
     }
 }
 
@@ -57,16 +40,6 @@ public class Mesh : Object
     public Vector2[] uv { get => (Vector2[])m_uv.Clone(); set => m_uv = (Vector2[])(value ?? new Vector2[0]).Clone(); }
     public int[] triangles { get => (int[])m_triangles.Clone(); set => m_triangles = (int[])(value ?? new int[0]).Clone(); }
     public Color[] colors { get => (Color[])m_colors.Clone(); set => m_colors = (Color[])(value ?? new Color[0]).Clone(); }
-    public void Clear()
-    {
-        m_vertices = new Vector3[0];
-        m_uv = new Vector2[0];
-        m_triangles = new int[0];
-        m_colors = new Color[0];
-    }
-    // Normals and bounds are only used for drawing.
-    public void RecalculateNormals() { }
-    public void RecalculateBounds() { }
     internal override Object CloneObject()
     {
         var m = new Mesh();
@@ -104,27 +77,9 @@ public class MeshFilter : Component
 
 public class Renderer : Component
 {
-    [SerializeField] internal bool m_enabled = true;
     [SerializeField] internal Material m_sharedMaterial;
-    Material m_ownMaterial;
 
-    public bool enabled { get => m_enabled; set => m_enabled = value; }
     public Material sharedMaterial { get => m_sharedMaterial; set => m_sharedMaterial = value; }
-    /// <summary>This renderer's own copy of the shared material, made on first use.</summary>
-    public Material material
-    {
-        get
-        {
-            if (m_ownMaterial == null || m_sharedMaterial != m_ownMaterial)
-            {
-                m_ownMaterial = m_sharedMaterial == null ? new Material(Shader.Find("Standard")) : new Material(m_sharedMaterial);
-                m_ownMaterial.name = (m_sharedMaterial == null ? "Default-Material" : m_sharedMaterial.name) + " (Instance)";
-                m_sharedMaterial = m_ownMaterial;
-            }
-            return m_ownMaterial;
-        }
-        set { m_sharedMaterial = m_ownMaterial = value; }
-    }
 }
 
 public class MeshRenderer : Renderer { }
@@ -146,7 +101,6 @@ public class Material : Object
         color = source.color;
         mainTexture = source.mainTexture;
     }
-    public Material(string shaderName) : this(Shader.Find(shaderName)) { }
     public Shader shader { get; set; }
     public Color color { get; set; } = Color.white;
     public Texture mainTexture { get; set; }
@@ -159,20 +113,13 @@ public class Texture : Object
     public virtual int height { get; set; }
 }
 
-public class Texture2D : Texture
-{
-    public Texture2D(int width, int height) { this.width = width; this.height = height; }
-}
-
 public class RenderTexture : Texture
 {
     public RenderTexture(int width, int height, int depth)
     {
         this.width = width;
         this.height = height;
-        this.depth = depth;
     }
-    public int depth { get; set; }
     /// <summary>The texture currently rendered to (null: the screen).</summary>
     public static RenderTexture active { get; set; }
 }
@@ -186,13 +133,10 @@ public class AudioSource : Behaviour
 {
     [SerializeField] internal AudioClip m_clip;
     [SerializeField] internal bool m_loop, m_mute;
-    [SerializeField] internal float m_volume = 1;
     bool m_playing;
 
     public AudioClip clip { get => m_clip; set => m_clip = value; }
     public bool loop { get => m_loop; set => m_loop = value; }
-    public bool mute { get => m_mute; set => m_mute = value; }
-    public float volume { get => m_volume; set => m_volume = Mathf.Clamp01(value); }
     /// <summary>From Play until Stop, while the source is active and enabled.</summary>
     public bool isPlaying => m_playing && isActiveAndEnabled;
 
@@ -207,7 +151,6 @@ public class AudioSource : Behaviour
         Print(m_clip);
     }
     public void Stop() { m_playing = false; }
-    public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
     public void PlayOneShot(AudioClip clip, float volumeScale)
     {
         if (!isActiveAndEnabled)
@@ -223,18 +166,11 @@ public class AudioSource : Behaviour
     }
 }
 
-/// <summary>Parameters are remembered; triggers read back as bools until reset.</summary>
+/// <summary>Nothing animates here and nothing reads the parameters back: setting one does nothing.</summary>
 public class Animator : Behaviour
 {
-    readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
-    readonly Dictionary<string, bool> m_bools = new Dictionary<string, bool>();
-
-    public void SetFloat(string name, float value) { m_floats[name] = value; }
-    public float GetFloat(string name) => m_floats.TryGetValue(name, out float v) ? v : 0;
-    public void SetBool(string name, bool value) { m_bools[name] = value; }
-    public bool GetBool(string name) => m_bools.TryGetValue(name, out bool v) && v;
-    public void SetTrigger(string name) { m_bools[name] = true; }
-    public void ResetTrigger(string name) { m_bools[name] = false; }
+    public void SetFloat(string name, float value) { }
+    public void SetTrigger(string name) { }
 }
 
 public class Canvas : Behaviour { }

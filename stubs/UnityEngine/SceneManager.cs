@@ -3,11 +3,6 @@
 
 namespace UnityEngine.SceneManagement;
 
-public struct Scene
-{
-    public string name { get; internal set; }
-}
-
 public static class SceneManager
 {
     /// <summary>The host's builder for the scene runs at the end of the frame.</summary>
@@ -20,5 +15,4 @@ public static class SceneManager
         }
         Engine.s_requestedScene = sceneName;
     }
-    public static Scene GetActiveScene() => new Scene { name = Engine.s_activeScene };
 }

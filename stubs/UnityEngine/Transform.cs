@@ -1,12 +1,11 @@
 // Stand-in for the Unity engine (not the project's code): the Transform hierarchy (local and world
 // pose, parenting, sibling order) and RectTransform (size and anchored position, centred pivot).
-using System.Collections;
 using System.Collections.Generic;
 using M4 = System.Numerics.Matrix4x4;
 
 namespace UnityEngine;
 
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
     [SerializeField] internal Vector3 m_localPosition;
     [SerializeField] internal Quaternion m_localRotation = Quaternion.identity;
@@ -25,7 +24,6 @@ public class Transform : Component, IEnumerable
     public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
     public int childCount => m_children.Count;
     public Transform GetChild(int index) => m_children[index];
-    public IEnumerator GetEnumerator() => m_children.ToArray().GetEnumerator();
 
     /// <summary>Local-to-world matrix (System.Numerics row-vector convention).</summary>
     internal M4 localToWorld
@@ -67,9 +65,6 @@ public class Transform : Component, IEnumerable
         System.Numerics.Vector3 r = System.Numerics.Vector3.Transform(new System.Numerics.Vector3(p.x, p.y, p.z), inv);
         return new Vector3(r.X, r.Y, r.Z);
     }
-    public Vector3 TransformDirection(Vector3 d) => rotation * d;
-    /// <summary>Moves along its own axes.</summary>
-    public void Translate(Vector3 translation) { position += TransformDirection(translation); }
 
     public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
     public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
@@ -123,7 +118,6 @@ public class Transform : Component, IEnumerable
         return cur;
     }
 
-    public int GetSiblingIndex() => m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
     public void SetSiblingIndex(int index)
     {
         if (m_parent == null) return;
@@ -132,7 +126,6 @@ public class Transform : Component, IEnumerable
         list.Insert(Mathf.Clamp(index, 0, list.Count), this);
         Engine.ChildrenChanged(m_parent);
     }
-    public void SetAsFirstSibling() => SetSiblingIndex(0);
     public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 }
 

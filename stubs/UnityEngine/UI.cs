@@ -19,7 +19,6 @@ public abstract class Graphic : UIBehaviour
     /// <summary>The material set on it, else the default UI material.</summary>
     public virtual Material material { get => m_Material != null ? m_Material : defaultMaterial; set => m_Material = value; }
     public RectTransform rectTransform => (RectTransform)transform;
-    public Canvas canvas => GetComponentInParent<Canvas>();
 }
 
 public abstract class MaskableGraphic : Graphic { }
@@ -27,19 +26,14 @@ public abstract class MaskableGraphic : Graphic { }
 public class Text : MaskableGraphic
 {
     [SerializeField] internal string m_Text = "";
-    [SerializeField] internal int m_FontSize = 14;
     public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
-    public int fontSize { get => m_FontSize; set => m_FontSize = value; }
 }
 
 public class Image : MaskableGraphic
 {
-    public enum Type { Simple, Sliced, Tiled, Filled }
     [SerializeField] internal Sprite m_Sprite;
-    [SerializeField] internal Type m_Type;
     [SerializeField] internal float m_FillAmount = 1;
     public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
-    public Type type { get => m_Type; set => m_Type = value; }
     public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
 }
 
@@ -47,7 +41,6 @@ public class Selectable : UIBehaviour
 {
     [SerializeField] internal bool m_Interactable = true;
     [SerializeField] internal Graphic m_TargetGraphic;
-    public bool interactable { get => m_Interactable; set => m_Interactable = value; }
     public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
     public virtual bool IsInteractable() => m_Interactable;
 }
@@ -92,9 +85,7 @@ public class Slider : Selectable
     public class SliderEvent : UnityEvent<float> { }
     [SerializeField] internal float m_MinValue, m_MaxValue = 1, m_Value;
     public SliderEvent onValueChanged = new SliderEvent();
-    public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
-    public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
-    /// <summary>Clamped to [minValue, maxValue]; a change raises onValueChanged.</summary>
+    /// <summary>Clamped to the slider's range; a change raises onValueChanged.</summary>
     public float value
     {
         get => m_Value;
@@ -114,8 +105,6 @@ public class Dropdown : Selectable
     public class OptionData
     {
         public string text;
-        public Sprite image;
-        public OptionData() { }
         public OptionData(string text) { this.text = text; }
     }
     public class DropdownEvent : UnityEvent<int> { }
