@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (not the project's code): cameras, meshes, materials, textures,
-// sprites, audio and the animator. Nothing is drawn or heard: the state is kept so that the game
+// sprites, audio and animator state. Nothing is drawn or heard: the state is kept so that the game
 // can read it back, and played clips print one line.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine;
 
@@ -166,11 +167,14 @@ public class AudioSource : Behaviour
     }
 }
 
-/// <summary>Nothing animates here and nothing reads the parameters back: setting one does nothing.</summary>
+/// <summary>Nothing animates here; parameters and triggers are remembered.</summary>
 public class Animator : Behaviour
 {
-    public void SetFloat(string name, float value) { }
-    public void SetTrigger(string name) { }
+    readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
+    readonly HashSet<string> m_triggers = new HashSet<string>();
+
+    public void SetFloat(string name, float value) { m_floats[name] = value; }
+    public void SetTrigger(string name) { m_triggers.Add(name); }
 }
 
 public class Canvas : Behaviour { }

@@ -74,7 +74,6 @@ public class Transform : Component
         if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp);
     }
 
-    public void SetParent(Transform p) => SetParent(p, true);
     public void SetParent(Transform p, bool worldPositionStays)
     {
         if (p == m_parent) return;
