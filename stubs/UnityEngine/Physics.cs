@@ -6,7 +6,6 @@ namespace UnityEngine;
 
 public class Collider : Component
 {
-    [SerializeField] internal bool m_enabled = true;
     /// <summary>Entry distance of the ray, or null when it misses (or starts inside).</summary>
     internal virtual float? Intersect(Ray ray) => null;
 }
@@ -67,7 +66,7 @@ public static class Physics
             if (go.m_destroyed || (layerMask & (1 << go.m_layer)) == 0 || !go.activeInHierarchy) continue;
             foreach (Component c in go.m_components)
             {
-                if (!(c is Collider col) || !col.m_enabled || c.m_destroyed) continue;
+                if (!(c is Collider col) || c.m_destroyed) continue;
                 float? dist = col.Intersect(ray);
                 if (dist.HasValue && dist.Value <= maxDistance)
                     hits.Add(new RaycastHit { point = ray.GetPoint(dist.Value), collider = col });

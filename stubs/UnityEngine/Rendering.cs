@@ -133,7 +133,7 @@ public class AudioClip : Object { }
 public class AudioSource : Behaviour
 {
     [SerializeField] internal AudioClip m_clip;
-    [SerializeField] internal bool m_loop, m_mute;
+    [SerializeField] internal bool m_loop;
     bool m_playing;
 
     public AudioClip clip { get => m_clip; set => m_clip = value; }
@@ -163,7 +163,7 @@ public class AudioSource : Behaviour
     }
     void Print(AudioClip c)
     {
-        if (c != null && !m_mute) Console.Out.WriteLine("[audio] " + c.name);
+        if (c != null) Console.Out.WriteLine("[audio] " + c.name);
     }
 }
 

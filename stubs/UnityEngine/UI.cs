@@ -83,15 +83,15 @@ public class Toggle : Selectable, IPointerClickHandler
 public class Slider : Selectable
 {
     public class SliderEvent : UnityEvent<float> { }
-    [SerializeField] internal float m_MinValue, m_MaxValue = 1, m_Value;
+    [SerializeField] internal float m_Value;
     public SliderEvent onValueChanged = new SliderEvent();
-    /// <summary>Clamped to the slider's range; a change raises onValueChanged.</summary>
+    /// <summary>Clamped to 0..1; a change raises onValueChanged.</summary>
     public float value
     {
         get => m_Value;
         set
         {
-            float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
+            float v = Mathf.Clamp01(value);
             if (v == m_Value) return;
             m_Value = v;
             onValueChanged.Invoke(v);
