@@ -143,13 +143,13 @@ public class ShootingCharacters : MonoBehaviour
     /// </summary>
     private void SetRandomLivePoint()
     {
-        targetPosition = ShootingCharactersArea.GetRandomPoint(ShootingCharactersArea.AreaType.Live, charactersType);
-        // A zero vector means no matching Live area exists; targetPosition is still left at zero,
-        // so the agent is sent toward the world origin.
-        if (targetPosition == Vector3.zero)
+        Vector3 point = ShootingCharactersArea.GetRandomPoint(ShootingCharactersArea.AreaType.Live, charactersType);
+        // A zero vector means no matching Live area exists; the current target is kept.
+        if (point == Vector3.zero)
         {
             return;
         }
+        targetPosition = point;
     }
 
     /// <summary>
@@ -252,11 +252,12 @@ public class ShootingCharacters : MonoBehaviour
         }
         Vector3 position = ShootingCharactersArea.GetRandomPoint(ShootingCharactersArea.AreaType.Hide, charactersType);
         UnityEngine.AI.NavMeshHit hit;
-        // Area mask 1 limits the search to the first NavMesh area within 10 units; when nothing is
-        // found, hit.position is not a valid point.
-        UnityEngine.AI.NavMesh.SamplePosition(position, out hit, 10, 1);
-        position = hit.position;
-        targetPosition = position;
+        // Area mask 1 limits the search to the first NavMesh area within 10 units; with no hide
+        // area (zero) or nothing found, the current target is kept.
+        if (position != Vector3.zero && UnityEngine.AI.NavMesh.SamplePosition(position, out hit, 10, 1))
+        {
+            targetPosition = hit.position;
+        }
         navMeshAgent.isStopped = false;
         // Run speed 4 is written directly; the runSpeed and walkSpeed fields are not read here.
         navMeshAgent.speed = 4;

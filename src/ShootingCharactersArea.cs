@@ -80,9 +80,11 @@ public class ShootingCharactersArea : MonoBehaviour
             Vector3 rPoint = aArea.GetRandomPoint();
             UnityEngine.AI.NavMeshHit hit;
             // Samples within 30 units on NavMesh area mask 1, so the random point inside the box
-            // is moved onto walkable ground.
-            UnityEngine.AI.NavMesh.SamplePosition(rPoint, out hit, 30, 1);
-            point = hit.position;
+            // is moved onto walkable ground; when nothing is found, zero is kept.
+            if (UnityEngine.AI.NavMesh.SamplePosition(rPoint, out hit, 30, 1))
+            {
+                point = hit.position;
+            }
         }
         return point;
     }

@@ -665,8 +665,8 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 
 	/// <summary>
 	/// Weighted random ring. Higher levelID shrinks the weights of the 7, 8 and 9 outcomes and
-	/// grows the top one. Level 1: 0.89, 1.125, 1.43, 0.83. The top two outcomes both return 10, and
-	/// a draw at or below the low bound returns 7.
+	/// grows the top one. Level 1: 0.89, 1.125, 1.43, 0.83. Each band returns its own ring, and a
+	/// draw at or below the low bound returns 7.
 	/// </summary>
 	private int GetAIFireRing()
 	{
@@ -685,13 +685,13 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 			return 10;
 		}else if (random > (count-ringTen-ringNine))
 		{
-			return 10;
+			return 9;
 		}else if (random > (count-ringTen-ringNine-ringEight))
 		{
-			return 9;
+			return 8;
 		}else if (random > (count-ringTen-ringNine-ringEight-ringSeven))
 		{
-			return 8;
+			return 7;
 		}else
 		{
 			return 7;

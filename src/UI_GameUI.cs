@@ -73,13 +73,13 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
         scoreUI.SetActive(false);
         alertUI.SetActive(false);
 
+        // The slider and the star marks are scaled against the three-star score.
+        maxScore = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(3);
         //show UI
         switch (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.gameMode)
         {
             case ShootingGameMode.Levels:
                 pauseButton.gameObject.SetActive(true);
-                // The slider and the star marks are scaled against the three-star score.
-                maxScore = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(3);
                 float width = scoreSlider.GetComponent<RectTransform>().sizeDelta.x;
                 for (int i = 0; i < stars.Length; i++)
                 {
@@ -123,6 +123,8 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
     // Update is called once per frame
     void Update()
     {
+        if (Cyvotor_ComponentSingletonObject<GameController>.instance == null)
+            return;
         float score = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameScore;
         scoreText.text = "分数:" + score.ToString()+"/"+ Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(3);
         // Example: a score of 500 with a three-star score of 1000 sets the slider to 0.5.

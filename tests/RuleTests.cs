@@ -112,8 +112,8 @@ public class RuleTests : GameTest
     }
 
     /// <summary>
-    /// The AI's ring odds: always 7 to 10, the top band 10 (so its shot hits), and a higher level
-    /// draws 10 more often, as its weights give.
+    /// The AI's ring odds: always 7 to 10, its shot hits, and each ring comes as often as its
+    /// weight gives, so a higher level draws 10 more often.
     /// </summary>
     [Fact]
     public void AiRingOddsStayWithinSevenToTen()
@@ -124,7 +124,7 @@ public class RuleTests : GameTest
         Shoot();
         RunUntil(() => shots.Count == 2);
         Assert.False(shots[1].isMiss);
-        Assert.InRange(shots[1].ring, 8, 10);
+        Assert.InRange(shots[1].ring, 7, 10);
 
         MethodInfo draw = typeof(ShootingPlayerController).GetMethod("GetAIFireRing", BindingFlags.Instance | BindingFlags.NonPublic);
         foreach (int level in new[] { 0, 5 })
@@ -134,8 +134,11 @@ public class RuleTests : GameTest
             Assert.All(rings, ring => Assert.InRange(ring, 7, 10));
             float l = level * level;
             float seven = 8 / (l + 8), eight = 9 / (l + 7), nine = 10 / (l + 6), ten = (level * 2 + 8) / 12f;
-            float tens = rings.Count(r => r == 10) / 2000f;
-            Assert.Equal((nine + ten) / (seven + eight + nine + ten), tens, 1);
+            float[] weights = { seven, eight, nine, ten };
+            for (int ring = 7; ring <= 10; ring++)
+            {
+                Assert.Equal(weights[ring - 7] / weights.Sum(), rings.Count(r => r == ring) / 2000f, 1);
+            }
         }
     }
 
