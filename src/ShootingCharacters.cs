@@ -175,7 +175,7 @@ public class ShootingCharacters : MonoBehaviour
         //游戏控制器处理目标命中
         if (status == CharactersStatus.Dead)
         {
-            Cyvotor_ComponentSingletonObject<GameController>.instance.KillTarget(this, target.organTargetType);
+            GameController.instance.KillTarget(this, target.organTargetType);
             for (int i = 0; i < targets.Length; i++)
             {
                 targets[i].gameObject.SetActive(false);

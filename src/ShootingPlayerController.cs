@@ -242,13 +242,13 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 					Vector3 preGunPos = gunController.firePosition.position;
 					Vector3 aimSlowPos = new Vector3(preGunPos.x,preGunPos.y,preGunPos.z) + Vector3.left * 0.6f + Vector3.forward * 1 + Vector3.up * 0.6f;
 					
-					if (Cyvotor_ComponentSingletonObject<GameController>.instance != null)
+					if (GameController.instance != null)
 					{
 						// Bullets left after this shot. If more remain, or the stage is timed, the
 						// camera sits closer behind the gun than on the final shot.
-						int bulletCount = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.bulletLimit - GameController.instance.gamingData.fireCount;
+						int bulletCount = GameController.instance.gameLevel.bulletLimit - GameController.instance.gamingData.fireCount;
 					
-						if (bulletCount > 0 ||  Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.limitType == ShootingGameLimitType.Time)
+						if (bulletCount > 0 ||  GameController.instance.gameLevel.limitType == ShootingGameLimitType.Time)
 						aimSlowPos = new Vector3(preGunPos.x,preGunPos.y,preGunPos.z)+ Vector3.left*0.3f + Vector3.up*0.3f - Vector3.forward*0.4f;
 				
 					}
@@ -407,9 +407,9 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 				SetGamingStatus(PlayerGamingStatus.Wait);
 				ResetPlayer();
 				ResetView();
-				if (Cyvotor_ComponentSingletonObject<GameController>.instance != null)
+				if (GameController.instance != null)
 				{	
-					Cyvotor_ComponentSingletonObject<GameController>.instance.NextRound();
+					GameController.instance.NextRound();
 				}
 				break;
 		}
@@ -504,7 +504,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 				}
 		}
 
-		int bulletCount = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.bulletLimit - GameController.instance.gamingData.fireCount;
+		int bulletCount = GameController.instance.gameLevel.bulletLimit - GameController.instance.gamingData.fireCount;
 		
 		// The last bullet always plays in slow motion. This counts bullets before this shot, so 1
 		// means this is the final one.
@@ -538,7 +538,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 	        fireData.firePosition = gunController.firePosition.position;
 			
 			ShootingWind wind = null;
-			if (Cyvotor_ComponentSingletonObject<GameController>.instance != null) wind = Cyvotor_ComponentSingletonObject<GameController>.instance.gameWind;
+			if (GameController.instance != null) wind = GameController.instance.gameWind;
 			Vector3 force = mainCamera.transform.forward*200;
 			if (wind!=null)
 			{

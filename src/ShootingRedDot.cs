@@ -53,7 +53,7 @@ public class ShootingRedDot : ShootingItem
 
     void Start()
     {
-        gunCamera = Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.gunCamera;
+        gunCamera = ShootingPlayerController.instance.gunCamera;
 
         meshFilter = lens.GetComponent<MeshFilter>();
         // Keeps the original UVs; Update maps them every frame from these, never from its own
@@ -136,7 +136,7 @@ public class ShootingRedDot : ShootingItem
         for (int i = 0; i < uvs.Length; i++)
         {
             Vector2 uuv = uvs[i];
-            if (Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.isAIControl == false)
+            if (ShootingPlayerController.instance.isAIControl == false)
             {
                 uv[i] = new Vector2(u + (uuv.x * uSize), v + (uuv.y * vSize));
             }

@@ -25,12 +25,12 @@ public class UI_GameOperating_ButtonUI : MonoBehaviour,IBeginDragHandler,IDragHa
         // until the drag ends.
         if (isDrag)
         {
-            Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.RotateView(rotateSpeed);
+            ShootingPlayerController.instance.RotateView(rotateSpeed);
         }
     }
     public void OnBeginDrag(PointerEventData eventData)
     {
-        Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.StartRotateView();
+        ShootingPlayerController.instance.StartRotateView();
         inputPosition = eventData.position;
         isDrag = true;
     }
@@ -53,15 +53,15 @@ public class UI_GameOperating_ButtonUI : MonoBehaviour,IBeginDragHandler,IDragHa
     /// </summary>
     void aimButton_OnClick(GameObject go)
     {
-        if (Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Wait)
+        if (ShootingPlayerController.instance.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Wait)
         {
-            Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.Aim();
+            ShootingPlayerController.instance.Aim();
 
             Debug.Log("Aim");
         }
-        if (Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim)
+        if (ShootingPlayerController.instance.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim)
         {
-            Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.CancelAim();
+            ShootingPlayerController.instance.CancelAim();
 
             Debug.Log("CancelAim");
         }
@@ -71,7 +71,7 @@ public class UI_GameOperating_ButtonUI : MonoBehaviour,IBeginDragHandler,IDragHa
     void fireButton_OnClick(GameObject go)
     {
         // Fire is forwarded whatever the current status is.
-        Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.Fire();
+        ShootingPlayerController.instance.Fire();
 
         Debug.Log("Fire");
     }

@@ -41,14 +41,14 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
     {
         // With no controller in the scene, no events are subscribed and the panels keep their
         // scene state.
-        if (Cyvotor_ComponentSingletonObject<GameController>.instance == null)
+        if (GameController.instance == null)
             return;
-        Cyvotor_ComponentSingletonObject<GameController>.instance.onWindUpdate += OnWindUpdate;
-        Cyvotor_ComponentSingletonObject<GameController>.instance.onFired += OnFired;
-        Cyvotor_ComponentSingletonObject<GameController>.instance.onAlert += OnAlert;
+        GameController.instance.onWindUpdate += OnWindUpdate;
+        GameController.instance.onFired += OnFired;
+        GameController.instance.onAlert += OnAlert;
         // The wind panel shows only for levels with wind, but OnWindUpdate shows it again whenever
         // wind changes.
-        if (Cyvotor_ComponentSingletonObject<GameController>.instance.haveWind)
+        if (GameController.instance.haveWind)
         {
             windUI.SetActive(true);
         }
@@ -74,23 +74,23 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
         alertUI.SetActive(false);
 
         // The slider and the star marks are scaled against the three-star score.
-        maxScore = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(3);
+        maxScore = GameController.instance.gameLevel.GetStarScore(3);
         //show UI
-        switch (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.gameMode)
+        switch (GameController.instance.gameLevel.gameMode)
         {
             case ShootingGameMode.Levels:
                 pauseButton.gameObject.SetActive(true);
                 float width = scoreSlider.GetComponent<RectTransform>().sizeDelta.x;
                 for (int i = 0; i < stars.Length; i++)
                 {
-                    float starScore = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(i + 1);
+                    float starScore = GameController.instance.gameLevel.GetStarScore(i + 1);
                     // Example: star scores 300/600/1000 with width 800 place the first
                     // star at 0.3*800 - 400 = -160 and the third at +400.
                     float posX = starScore / maxScore;
                     stars[i].transform.localPosition = new Vector3((posX*width)-width*0.5f, 40, 0);
 
                 }
-                switch (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.limitType)
+                switch (GameController.instance.gameLevel.limitType)
                 {
                     case ShootingGameLimitType.Bullet:
                         bulletUI.SetActive(true);
@@ -99,7 +99,7 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
                         timeRaceUI.SetActive(true);
                         break;
                 }
-                switch (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.goalType)
+                switch (GameController.instance.gameLevel.goalType)
                 {
                     case ShootingGameGoalType.Score:
                         scoreUI.SetActive(true);
@@ -123,17 +123,17 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
     // Update is called once per frame
     void Update()
     {
-        if (Cyvotor_ComponentSingletonObject<GameController>.instance == null)
+        if (GameController.instance == null)
             return;
-        float score = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameScore;
-        scoreText.text = "分数:" + score.ToString()+"/"+ Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(3);
+        float score = GameController.instance.gamingData.gameScore;
+        scoreText.text = "分数:" + score.ToString()+"/"+ GameController.instance.gameLevel.GetStarScore(3);
         // Example: a score of 500 with a three-star score of 1000 sets the slider to 0.5.
         scoreSlider.value = score / maxScore;
     }
 
     void pauseButton_OnClick(GameObject go)
     {
-        Cyvotor_ComponentSingletonObject<UI_PauseUI>.instance.Show();
+        UI_PauseUI.instance.Show();
     }
     void OnWindUpdate(Vector3 dir, float inten)
     {
@@ -170,7 +170,7 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
 
     void OnFired(FireData data)
     {
-        switch (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.goalType)
+        switch (GameController.instance.gameLevel.goalType)
         {
             case ShootingGameGoalType.Score:
                 if (!data.isMiss)

@@ -27,10 +27,10 @@ public class UI_GameUI_GameBoosterUI : MonoBehaviour
             guiMaterials.SetGrayShader();
         }
         icon.sprite = booster.icon;
-        if (Cyvotor_ComponentSingletonObject<GameController>.instance == null)
+        if (GameController.instance == null)
             return;
         // Boosters are shown in Score levels and hidden in Kill levels.
-        switch (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.goalType)
+        switch (GameController.instance.gameLevel.goalType)
         {
             case ShootingGameGoalType.Score:
                 gameObject.SetActive(true);
@@ -68,20 +68,20 @@ public class UI_GameUI_GameBoosterUI : MonoBehaviour
             case ShootingGameBooster.BoosterType.ClearWind:
                 // The flag lives on the player controller, so a second use of the same type is
                 // refused even from another button.
-                if (Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.useClearWind)
+                if (ShootingPlayerController.instance.useClearWind)
                     return false;
-                Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.useClearWind = true;
-                Cyvotor_ComponentSingletonObject<GameController>.instance.ClearWind();
+                ShootingPlayerController.instance.useClearWind = true;
+                GameController.instance.ClearWind();
                 break;
             case ShootingGameBooster.BoosterType.MaxZoom:
-                if (Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.useMaxZoom)
+                if (ShootingPlayerController.instance.useMaxZoom)
                     return false;
-                Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.useMaxZoom = true;
+                ShootingPlayerController.instance.useMaxZoom = true;
                 break;
             case ShootingGameBooster.BoosterType.ScoreBouns:
-                if (Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.useScoreBouns)
+                if (ShootingPlayerController.instance.useScoreBouns)
                     return false;
-                Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.useScoreBouns = true;
+                ShootingPlayerController.instance.useScoreBouns = true;
                 break;
         }
         // The count is decremented only after the effect is applied. The button is then grayed and

@@ -14,10 +14,10 @@ public class UI_Game_BattleUI : MonoBehaviour {
     void Start()
     {
         // With no controller in the scene, no events are subscribed and the names are not set.
-        if (Cyvotor_ComponentSingletonObject<GameController>.instance == null)
+        if (GameController.instance == null)
             return;
-        Cyvotor_ComponentSingletonObject<GameController>.instance.onBattleRoundUpdate += OnRoundUpdate;
-        Cyvotor_ComponentSingletonObject<GameController>.instance.onPlayerChange += OnPlayerChanger;
+        GameController.instance.onBattleRoundUpdate += OnRoundUpdate;
+        GameController.instance.onPlayerChange += OnPlayerChanger;
         if (GameController.mPlayer!=null)
         {
             mPlayerUI.playerNameText.text = "Me";
@@ -31,12 +31,12 @@ public class UI_Game_BattleUI : MonoBehaviour {
     void Update()
     {
         //更改发射数来进行组的切换，以更新弹药数显示
-        int maxNum = (int)(Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.setFireCount/2)+1;
+        int maxNum = (int)(GameController.instance.gamingData.setFireCount/2)+1;
         setText.text = (6- maxNum).ToString();
 
         // Data can be null for the current round. The score then counts as 0 and the text keeps
         // its old value.
-        ShootingPlayer.RoundData mPlayerRoundData = GameController.mPlayer.GetRoundData(Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.roundCount);
+        ShootingPlayer.RoundData mPlayerRoundData = GameController.mPlayer.GetRoundData(GameController.instance.gamingData.roundCount);
         int mscore = 0;
         if (mPlayerRoundData != null)
         {
@@ -44,7 +44,7 @@ public class UI_Game_BattleUI : MonoBehaviour {
             mPlayerUI.scoreText.text = mscore.ToString();
         }
 
-        ShootingPlayer.RoundData aiPlayerRoundData = GameController.oPlayer.GetRoundData(Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.roundCount);
+        ShootingPlayer.RoundData aiPlayerRoundData = GameController.oPlayer.GetRoundData(GameController.instance.gamingData.roundCount);
         int aiscore = 0;
         if (aiPlayerRoundData != null)
         {
@@ -63,7 +63,7 @@ public class UI_Game_BattleUI : MonoBehaviour {
         }
 
         // The flash marker follows whichever player's turn it is.
-        if (GameController.mPlayer==Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.currentPlayer)
+        if (GameController.mPlayer==GameController.instance.gamingData.currentPlayer)
         {
             currentPlayerFlash.position = mPlayerUI.transform.position;
         }

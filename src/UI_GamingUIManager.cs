@@ -14,7 +14,7 @@ public class UI_GamingUIManager : MonoBehaviour
     {
         // Without a GameController there is no status event to follow, so the whole manager is
         // switched off and does nothing.
-        if (Cyvotor_ComponentSingletonObject<GameController>.instance == null)
+        if (GameController.instance == null)
         {
             this.gameObject.SetActive(false);
 
@@ -26,7 +26,7 @@ public class UI_GamingUIManager : MonoBehaviour
         
 
         //游戏状态的监听
-        Cyvotor_ComponentSingletonObject<GameController>.instance.onGameStatusChange += OnGameStatusChange;
+        GameController.instance.onGameStatusChange += OnGameStatusChange;
         
         
 	}
@@ -68,8 +68,8 @@ public class UI_GamingUIManager : MonoBehaviour
                     }
                 }
 
-                Cyvotor_ComponentSingletonObject<UI_GameUI>.instance.Hide();
-                Cyvotor_ComponentSingletonObject<UI_LevelLoseUI>.instance.Show();
+                UI_GameUI.instance.Hide();
+                UI_LevelLoseUI.instance.Show();
                 break;
         }
     }
@@ -84,9 +84,9 @@ public class UI_GamingUIManager : MonoBehaviour
         // The game UI hides 0.4 seconds after the win and the win screen appears 0.6 seconds
         // later, 1.0 second in all.
         yield return new WaitForSeconds(0.4f);
-        Cyvotor_ComponentSingletonObject<UI_GameUI>.instance.Hide();
+        UI_GameUI.instance.Hide();
 
         yield return new WaitForSeconds(0.6f);
-        Cyvotor_ComponentSingletonObject<UI_LevelCompleteUI>.instance.Show();
+        UI_LevelCompleteUI.instance.Show();
     }
 }

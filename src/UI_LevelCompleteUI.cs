@@ -36,7 +36,7 @@ public class UI_LevelCompleteUI : Cyvotor_ComponentSingletonObject<UI_LevelCompl
         base.Show();
 
         //游戏关卡模式
-        switch (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.gameMode)
+        switch (GameController.instance.gameLevel.gameMode)
         {
             case ShootingGameMode.Levels:
 
@@ -48,10 +48,10 @@ public class UI_LevelCompleteUI : Cyvotor_ComponentSingletonObject<UI_LevelCompl
 
 
                 //显示获取到的关卡星星数
-                Debug.Log("Star:" + Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.starLevel);
+                Debug.Log("Star:" + GameController.instance.gamingData.starLevel);
                 // starLevel counts from 1 while the icon array counts from 0; values outside the
                 // array leave the sprite unchanged.
-                int levelIndex = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.starLevel - 1;
+                int levelIndex = GameController.instance.gamingData.starLevel - 1;
                 if (levelIndex < starLevelIcon.Length && levelIndex >= 0)
                 {
                     starLevelImage.sprite = starLevelIcon[levelIndex];
@@ -73,18 +73,18 @@ public class UI_LevelCompleteUI : Cyvotor_ComponentSingletonObject<UI_LevelCompl
         
 
         //当前游戏目的
-        switch (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.goalType)
+        switch (GameController.instance.gameLevel.goalType)
         {
             case ShootingGameGoalType.Score:
                 // Score is shown against the three-star target, for example 420/500.
-                scoreText.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameScore + "/" + Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(3);
+                scoreText.text = GameController.instance.gamingData.gameScore + "/" + GameController.instance.gameLevel.GetStarScore(3);
                 break;
             case ShootingGameGoalType.Kill:
                 // Kill-goal levels hide the next button even in Levels mode, because this runs
                 // after the mode switch.
                 nextButton.gameObject.SetActive(false);
-                scoreText.text = "击杀:" + Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.curKillCout
-                    +"/"+ Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.maxKillCount;
+                scoreText.text = "击杀:" + GameController.instance.gamingData.curKillCout
+                    +"/"+ GameController.instance.gamingData.maxKillCount;
                 break;
         }
 
@@ -110,7 +110,7 @@ public class UI_LevelCompleteUI : Cyvotor_ComponentSingletonObject<UI_LevelCompl
     /// <param name="go"></param>
     public void restartButton_OnClick(GameObject go)
     {
-        SceneManager.LoadScene(Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.loadSceneName);
+        SceneManager.LoadScene(GameController.instance.gameLevel.loadSceneName);
         
     }
 
@@ -120,7 +120,7 @@ public class UI_LevelCompleteUI : Cyvotor_ComponentSingletonObject<UI_LevelCompl
     /// <param name="go"></param>
     private void nextButton_OnClick(GameObject go)
     {
-        GameLevel gameLevel = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetNextLevel();
+        GameLevel gameLevel = GameController.instance.gameLevel.GetNextLevel();
 
         GameController.gameLevelPrefab = gameLevel;
 

@@ -32,7 +32,7 @@ public class UI_LevelLoseUI : Cyvotor_ComponentSingletonObject<UI_LevelLoseUI>
 
         // A kill goal sets watchVideo, and nothing in this class clears it, so later losses also
         // show the game-over panel.
-        if (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.goalType == ShootingGameGoalType.Kill)
+        if (GameController.instance.gameLevel.goalType == ShootingGameGoalType.Kill)
         {
             watchVideo = true;
         }
@@ -53,7 +53,7 @@ public class UI_LevelLoseUI : Cyvotor_ComponentSingletonObject<UI_LevelLoseUI>
     /// <param name="go"></param>
     private void mainButton_OnClick(GameObject go)
     {
-        Cyvotor_ComponentSingletonObject<UI_LevelCompleteUI>.instance.mainButton_OnClick(go);
+        UI_LevelCompleteUI.instance.mainButton_OnClick(go);
     }
 
     /// <summary>
@@ -62,7 +62,7 @@ public class UI_LevelLoseUI : Cyvotor_ComponentSingletonObject<UI_LevelLoseUI>
     /// <param name="go"></param>
     private void restartButton_OnClick(GameObject go)
     {
-        Cyvotor_ComponentSingletonObject<UI_LevelCompleteUI>.instance.restartButton_OnClick(go);
+        UI_LevelCompleteUI.instance.restartButton_OnClick(go);
     }
 
     private void watchVideoButton_OnClick(GameObject go)
@@ -90,15 +90,15 @@ public class UI_LevelLoseUI : Cyvotor_ComponentSingletonObject<UI_LevelLoseUI>
     {
         // Two shots are given back by lowering the fire count, since remaining bullets are
         // bulletLimit minus fireCount.
-        Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.fireCount -= 2;
+        GameController.instance.gamingData.fireCount -= 2;
 
         // Play resumes in this order: status back to Gaming, player enabled and reset, then the
         // game UI shown.
-        Cyvotor_ComponentSingletonObject<GameController>.instance.gameStatus = GameController.GameStatus.Gaming;
-        Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.enabled = true;
-        Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance.ResetPlayer();
+        GameController.instance.gameStatus = GameController.GameStatus.Gaming;
+        ShootingPlayerController.instance.enabled = true;
+        ShootingPlayerController.instance.ResetPlayer();
 
-        Cyvotor_ComponentSingletonObject<UI_GameUI>.instance.Show();
+        UI_GameUI.instance.Show();
 
         Hide();
         watchVideo = true;

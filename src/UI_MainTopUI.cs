@@ -64,6 +64,6 @@ public class UI_MainTopUI : MonoBehaviour
     /// <param name="go"></param>
     private void settingButton_OnClick(GameObject go)
     {
-        Cyvotor_ComponentSingletonObject<UI_GameSettingUI>.instance.Show();
+        UI_GameSettingUI.instance.Show();
     }
 }

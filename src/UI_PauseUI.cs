@@ -56,7 +56,7 @@ public class UI_PauseUI : Cyvotor_ComponentSingletonObject<UI_PauseUI>
     {
         // Time scale is restored before leaving, otherwise the next scene would start frozen.
         Hide();
-        Cyvotor_ComponentSingletonObject<UI_LevelCompleteUI>.instance.mainButton_OnClick(go);
+        UI_LevelCompleteUI.instance.mainButton_OnClick(go);
     }
 
     /// <summary>

@@ -54,9 +54,9 @@ public class UI_RedDotUI : MonoBehaviour
 
         // The target label is only filled while aiming in a running game, and cleared in every
         // other case.
-        if (playerController.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim && Cyvotor_ComponentSingletonObject<GameController>.instance != null)
+        if (playerController.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim && GameController.instance != null)
         {
-            switch (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.goalType)
+            switch (GameController.instance.gameLevel.goalType)
             {
                 //根据分数进行
                 case ShootingGameGoalType.Score:
@@ -73,7 +73,7 @@ public class UI_RedDotUI : MonoBehaviour
                         }
 
                         // Battle mode clears the ring label even when a ring was hit.
-                        if (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.gameMode == ShootingGameMode.Battle)
+                        if (GameController.instance.gameLevel.gameMode == ShootingGameMode.Battle)
                         {
                             targetNameText.text = string.Empty;
                         }

@@ -53,7 +53,7 @@ public class UI_ShowGameInfo : MonoBehaviour
     public void ShowInfo()
     {
         // Does nothing outside a game, where there is no GameController.
-        if(Cyvotor_ComponentSingletonObject<GameController>.instance == null)
+        if(GameController.instance == null)
         {
             return;
         }
@@ -64,45 +64,45 @@ public class UI_ShowGameInfo : MonoBehaviour
             case InfoType.Bullet:
                 // Remaining bullets are the limit minus shots fired: a limit of 10 with 3 fired
                 // shows 7.
-                text.text = (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.bulletLimit - Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.fireCount).ToString();
+                text.text = (GameController.instance.gameLevel.bulletLimit - GameController.instance.gamingData.fireCount).ToString();
                 break;
 
             //分数
             case InfoType.Score:
-                text.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameScore.ToString();
+                text.text = GameController.instance.gamingData.gameScore.ToString();
                 break;
 
             //最高分数
             case InfoType.BestScore:
-                text.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.bestScore.ToString();
+                text.text = GameController.instance.gameLevel.bestScore.ToString();
                 break;
 
             //回合次数
             case InfoType.RoundLeft:
-                text.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.roundLeft.ToString();
+                text.text = GameController.instance.gamingData.roundLeft.ToString();
                 break;
 
             //时间
             case InfoType.TimeLeft:
-                text.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameTimeLeft.ToString();
+                text.text = GameController.instance.gamingData.gameTimeLeft.ToString();
                 break;
 
             //浮点数时间
             case InfoType.TimeFloatLeft:
-                text.text = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameTimeFloatLeft.ToString("0.00");
+                text.text = GameController.instance.gamingData.gameTimeFloatLeft.ToString("0.00");
                 break;
 
             //显示击杀奖励
             case InfoType.RewardCoin:
-                text.text = "X" + Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.rewardCoin.ToString();
+                text.text = "X" + GameController.instance.gamingData.rewardCoin.ToString();
                 break;
 
             //显示击杀数据
             case InfoType.KillInfo:
                 string gg = string.Empty;
-                if (Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.killGoalData.isFixedOrgan)
+                if (GameController.instance.gameLevel.killGoalData.isFixedOrgan)
                 {
-                    gg = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.killGoalData.fixedOrgan.ToString();
+                    gg = GameController.instance.gameLevel.killGoalData.fixedOrgan.ToString();
                     // A trailing space is added so the case labels below match only fixed-organ
                     // names.
                     gg += " ";
@@ -120,14 +120,14 @@ public class UI_ShowGameInfo : MonoBehaviour
                         break;
                 }
 
-                text.text = gg + "击杀:" +Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.curKillCout
-                        + "/" + Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.maxKillCount;
+                text.text = gg + "击杀:" +GameController.instance.gamingData.curKillCout
+                        + "/" + GameController.instance.gamingData.maxKillCount;
                 break;
 
             //显示经验奖励
             case InfoType.RewardExp:
 
-                text.text = "X" + Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.rewardExp;
+                text.text = "X" + GameController.instance.gamingData.rewardExp;
 
                 break;
         }
