@@ -217,7 +217,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 	public void SetGamingStatus(PlayerGamingStatus setStatus)
 	{
 		m_gamingStatus = setStatus;
-		switch ((PlayerGamingStatus)setStatus)
+		switch (setStatus)
 		{
 			case PlayerGamingStatus.Wait:
 				ResetPlayer();
@@ -240,7 +240,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 					Time.timeScale = 0.01f;
 
 					Vector3 preGunPos = gunController.firePosition.position;
-					Vector3 aimSlowPos = new Vector3(preGunPos.x,preGunPos.y,preGunPos.z) + Vector3.left * 0.6f + Vector3.forward * 1 + Vector3.up * 0.6f;
+					Vector3 aimSlowPos = preGunPos + Vector3.left * 0.6f + Vector3.forward * 1 + Vector3.up * 0.6f;
 					
 					if (GameController.instance != null)
 					{
@@ -249,7 +249,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 						int bulletCount = GameController.instance.gameLevel.bulletLimit - GameController.instance.gamingData.fireCount;
 					
 						if (bulletCount > 0 ||  GameController.instance.gameLevel.limitType == ShootingGameLimitType.Time)
-						aimSlowPos = new Vector3(preGunPos.x,preGunPos.y,preGunPos.z)+ Vector3.left*0.3f + Vector3.up*0.3f - Vector3.forward*0.4f;
+						aimSlowPos = preGunPos+ Vector3.left*0.3f + Vector3.up*0.3f - Vector3.forward*0.4f;
 				
 					}
 
@@ -285,7 +285,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 		// Skips everything while paused; slow motion uses 0.01, never 0, so it still runs here.
 		if (Time.timeScale == 0) return;
         
-		switch ((PlayerGamingStatus)gamingStatus)
+		switch (gamingStatus)
 		{
 			case PlayerGamingStatus.Load:
 				SetGamingStatus( PlayerGamingStatus.Wait );
@@ -429,7 +429,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 				{
 					// Drag distance is scaled to a 512-pixel-wide screen, so the turn rate does
 					// not depend on resolution.
-					float sensonerScale = 512f / (Screen.width*1f);
+					float sensonerScale = 512f / Screen.width;
 					Vector3 changeValue = (Input.mousePosition - inputMousePosition) * sensonerScale * 0.50f;
 					inputMousePosition = Input.mousePosition;
 					RotateView(changeValue);
@@ -809,7 +809,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 			
 			// The gun camera FOV scales with the screen aspect: at 1080x1920 it is 13.5 *
 			// 1920/1080 = 24.
-			float aimOffset = ((float)Screen.height )  / ((float)Screen.width )  * 13.5f;
+			float aimOffset = (float)Screen.height / Screen.width  * 13.5f;
 				
 			gunCamera.GetComponent<Cyvotor_TweenRuntime>().SetFirstTweenValue(standardField, aimOffset);
 			gunCamera.GetComponent<Cyvotor_TweenRuntime>().Play();

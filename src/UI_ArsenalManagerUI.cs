@@ -358,7 +358,7 @@ public class UI_ArsenalManagerUI : Cyvotor_ComponentSingletonObject<UI_ArsenalMa
         propertyValueIcon.sprite = thisPropertyValue.icon;
         // Matched against the English name strings. Any other name keeps the label from the
         // previous item.
-        switch (thisPropertyValue.name.ToString())
+        switch (thisPropertyValue.name)
         {
             case "Power":
                 propertyValueName.text = "威力";
@@ -375,10 +375,8 @@ public class UI_ArsenalManagerUI : Cyvotor_ComponentSingletonObject<UI_ArsenalMa
         // Resets the local transform so the model sits at its root's origin with no rotation.
         if (curShowModel != null)
         {
-            Transform tr = curShowModel.transform;
-            Vector3 zero = Vector3.zero;
-            curShowModel.transform.localEulerAngles = zero;
-            tr.localPosition = zero;
+            curShowModel.transform.localEulerAngles = Vector3.zero;
+            curShowModel.transform.localPosition = Vector3.zero;
         }
         ShowCurrentButton();
     }

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
-using System.Security.Cryptography;
 
 /// <summary>
 /// Battle lobby: shows the rank stage and runs a fake matchmaking state machine from Update, ending

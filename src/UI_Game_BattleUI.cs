@@ -31,7 +31,7 @@ public class UI_Game_BattleUI : MonoBehaviour {
     void Update()
     {
         //更改发射数来进行组的切换，以更新弹药数显示
-        int maxNum = (int)(GameController.instance.gamingData.setFireCount/2)+1;
+        int maxNum = GameController.instance.gamingData.setFireCount/2+1;
         setText.text = (6- maxNum).ToString();
 
         // Data can be null for the current round. The score then counts as 0 and the text keeps

@@ -73,7 +73,7 @@ public class UI_HuntUI : Cyvotor_ComponentSingletonObject<UI_HuntUI>
             // reuses them.
             if (i >= groupUIs.Count)
             {
-                GameObject go = GameObject.Instantiate(groupUI.gameObject, groupRoot) as GameObject;
+                GameObject go = GameObject.Instantiate(groupUI.gameObject, groupRoot);
                 UI_Hunt_GroupUI newGroupUI = go.GetComponent<UI_Hunt_GroupUI>();
                 groupUIs.Add(newGroupUI);
 
@@ -148,7 +148,7 @@ public class UI_HuntUI : Cyvotor_ComponentSingletonObject<UI_HuntUI>
             {
                 if (j >= levelUIs.Count)
                 {
-                    GameObject go = GameObject.Instantiate(levelUI.gameObject, levelRoot) as GameObject;
+                    GameObject go = GameObject.Instantiate(levelUI.gameObject, levelRoot);
                     UI_Hunt_LevelUI newLevelUI = go.GetComponent<UI_Hunt_LevelUI>();
                     levelUIs.Add(newLevelUI);
 

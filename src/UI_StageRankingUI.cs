@@ -56,7 +56,7 @@ public class UI_StageRankingUI : MonoBehaviour
             //生成物体
             if (i >= itemUIs.Count)
             {
-                GameObject go = GameObject.Instantiate(itemUI.gameObject, itemRoot) as GameObject;
+                GameObject go = GameObject.Instantiate(itemUI.gameObject, itemRoot);
                 UI_StageRanking_ItemUI item = go.GetComponent<UI_StageRanking_ItemUI>();
                 itemUIs.Add(item);
             }
