@@ -429,8 +429,8 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 				{
 					// Drag distance is scaled to a 512-pixel-wide screen, so the turn rate does
 					// not depend on resolution.
-					float sensonerScale = 512f / Screen.width;
-					Vector3 changeValue = (Input.mousePosition - inputMousePosition) * sensonerScale * 0.50f;
+					float screenScale = 512f / Screen.width;
+					Vector3 changeValue = (Input.mousePosition - inputMousePosition) * screenScale * 0.50f;
 					inputMousePosition = Input.mousePosition;
 					RotateView(changeValue);
 				}
@@ -547,9 +547,9 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 				force += windForce;
 			}
 		
-			Ray m_ray = new Ray(mainCamera.transform.position,force);
+			Ray ray = new Ray(mainCamera.transform.position,force);
 	    	
-			RaycastHit[] rayHits = Physics.RaycastAll(m_ray);
+			RaycastHit[] rayHits = Physics.RaycastAll(ray);
 			if (rayHits.Length>0)
 			{	
 				// RaycastAll gives no ordering, so hits are insertion-sorted by distance from the
@@ -640,20 +640,20 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 		// targets stays empty and the shot counts as a miss.
 		ShootingTarget[] targets = GameController.instance.targetSetting.GetComponentsInChildren<ShootingTarget>();
 		
-		int aIFireRing = GetAIFireRing();
+		int aiFireRing = GetAIFireRing();
 		
 		if (targets.Length > 0)
 		{
 			for (int i = 0; i < targets.Length; i++)
 			{
 				ShootingTarget target = targets[i];
-				Vector3 aiPos = target.GetRingPosition(aIFireRing);
-				Debug.Log("AIFireRing:" + aIFireRing);
+				Vector3 aiPos = target.GetRingPosition(aiFireRing);
+				Debug.Log("AIFireRing:" + aiFireRing);
 				if (aiPos != Vector3.zero)
 				{
 					fireData.targets.Add(target);
 					fireData.targetPositions.Add(target.transform.InverseTransformPoint(aiPos));
-					fireData.ring = aIFireRing;
+					fireData.ring = aiFireRing;
 					break;
 				}
 				
@@ -809,7 +809,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 			
 			// The gun camera FOV scales with the screen aspect: at 1080x1920 it is 13.5 *
 			// 1920/1080 = 24.
-			float aimOffset = (float)Screen.height / Screen.width  * 13.5f;
+			float aimOffset = (float)Screen.height / Screen.width * 13.5f;
 				
 			gunCamera.GetComponent<Cyvotor_TweenRuntime>().SetFirstTweenValue(standardField, aimOffset);
 			gunCamera.GetComponent<Cyvotor_TweenRuntime>().Play();

@@ -36,7 +36,7 @@ public class UI_GameLevelListUI : Cyvotor_ComponentSingletonObject<UI_GameLevelL
         childCenter = GetComponentInChildren<GUI_ScrollChildCenter>();
         // Each group page is the canvas width minus 600 wide and a fixed 2400 tall.
         childCenter.content.GetComponent<GridLayoutGroup>().cellSize = new Vector2(canvas.GetComponent<RectTransform>().rect.width - 600, 2400);
-        Transform[] grounpRoot = new Transform[levelManager.groupCount];
+        Transform[] groupRoots = new Transform[levelManager.groupCount];
         // Example: a canvas 2160 wide gives (2160-1200)/4 = 240, which is capped at 230. A canvas
         // 1800 wide gives 150.
         float spacingX = (canvas.GetComponent<RectTransform>().rect.width - 1200) / 4;
@@ -47,17 +47,17 @@ public class UI_GameLevelListUI : Cyvotor_ComponentSingletonObject<UI_GameLevelL
             if (i == 0)
             {
                 // Group 0 uses levelRoot itself, and the other groups are clones of it.
-                grounpRoot[i] = levelRoot;
+                groupRoots[i] = levelRoot;
             }
             else
             {
-                grounpRoot[i] = Instantiate(levelRoot, levelGroupRoot);
+                groupRoots[i] = Instantiate(levelRoot, levelGroupRoot);
             }
         }
         // Icons are added in a separate loop so the clones above do not copy group 0's icons.
         for (int i = 0; i < levelManager.groupCount; i++)
         {
-            ShowGroup(i, grounpRoot[i]);
+            ShowGroup(i, groupRoots[i]);
         }
         playButton.SetNewListener(PlayButton_OnClick);
         Time.timeScale = 1;

@@ -150,12 +150,12 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
 
     void GameBooster_OnClick(GameObject go)
     {
-        UI_GameUI_GameBoosterUI booterUI = go.GetComponent<UI_GameUI_GameBoosterUI>();
+        UI_GameUI_GameBoosterUI boosterUI = go.GetComponent<UI_GameUI_GameBoosterUI>();
         // The UI reacts only when a booster was actually used. Only ClearWind changes the HUD, by
         // hiding the wind panel.
-        if (booterUI.UseBooster())
+        if (boosterUI.UseBooster())
         {
-            switch (booterUI.booster.type)
+            switch (boosterUI.booster.type)
             {
                 case ShootingGameBooster.BoosterType.ClearWind:
                     windUI.SetActive(false);

@@ -99,28 +99,28 @@ public class UI_ShowGameInfo : MonoBehaviour
 
             //显示击杀数据
             case InfoType.KillInfo:
-                string gg = string.Empty;
+                string organName = string.Empty;
                 if (GameController.instance.gameLevel.killGoalData.isFixedOrgan)
                 {
-                    gg = GameController.instance.gameLevel.killGoalData.fixedOrgan.ToString();
+                    organName = GameController.instance.gameLevel.killGoalData.fixedOrgan.ToString();
                     // A trailing space is added so the case labels below match only fixed-organ
                     // names.
-                    gg += " ";
+                    organName += " ";
                 }
 
                 // Organs other than Head and Lung keep their enum name plus a space.
-                switch (gg)
+                switch (organName)
                 {
                     case "Head ":
-                        gg = "爆头";
+                        organName = "爆头";
                         break;
 
                     case "Lung ":
-                        gg = "命中肺部";
+                        organName = "命中肺部";
                         break;
                 }
 
-                text.text = gg + "击杀:" +GameController.instance.gamingData.curKillCout
+                text.text = organName + "击杀:" +GameController.instance.gamingData.curKillCout
                         + "/" + GameController.instance.gamingData.maxKillCount;
                 break;
 
