@@ -6,12 +6,12 @@ using GameStatus = GameController.GameStatus;
 using Status = ShootingPlayerController.PlayerGamingStatus;
 
 /// <summary>
-/// Jobs 11-21 of JOBS.md: the game scene, played through the host's commands.
+/// The game scene, played through the host's commands.
 /// </summary>
 public class GameJobTests : GameTest
 {
     /// <summary>
-    /// Job 11: hold to aim (scope zoom, aim bar, ring under the crosshair), release to fire, the hit
+    /// Hold to aim (scope zoom, aim bar, ring under the crosshair), release to fire, the hit
     /// scores its ring and the next round starts; drag to look; slow motion on the last bullet.
     /// </summary>
     [Fact]
@@ -38,7 +38,7 @@ public class GameJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 12: in Button mode the aim and fire buttons shoot, a touch does not, and dragging the
+    /// In Button mode the aim and fire buttons shoot, a touch does not, and dragging the
     /// button panel turns the view.
     /// </summary>
     [Fact]
@@ -62,7 +62,7 @@ public class GameJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 13: each round's wind bends the shot by its strength less the bullet's resistance, and
+    /// Each round's wind bends the shot by its strength less the bullet's resistance, and
     /// the HUD shows its arrow and strength.
     /// </summary>
     [Fact]
@@ -88,7 +88,7 @@ public class GameJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 14: boosters bought in the store clear the wind, zoom to the most and double the score,
+    /// Boosters bought in the store clear the wind, zoom to the most and double the score,
     /// each once a level, and their counts are kept.
     /// </summary>
     [Fact]
@@ -116,7 +116,7 @@ public class GameJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 15: the HUD's score with its slider and star marks, bullets, time and hit popup.
+    /// The HUD's score with its slider and star marks, bullets, time and hit popup.
     /// </summary>
     [Fact]
     public void HudShowsScoreBulletsTimeAndHits()
@@ -144,7 +144,7 @@ public class GameJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 16: out of bullets the stars come from the score, the complete screen shows score and
+    /// Out of bullets the stars come from the score, the complete screen shows score and
     /// rewards, progress is saved, the next level unlocked and played by Next, gold and exp added;
     /// out of time without a star the lose screen shows and nothing is saved.
     /// </summary>
@@ -178,7 +178,7 @@ public class GameJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 17: watching the video on the lose screen gives two more shots and resumes play once;
+    /// Watching the video on the lose screen gives two more shots and resumes play once;
     /// the next loss shows game over.
     /// </summary>
     [Fact]
@@ -207,7 +207,7 @@ public class GameJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 18: pause stops time and input, resume goes on, the main menu button leaves unpaused.
+    /// Pause stops time and input, resume goes on, the main menu button leaves unpaused.
     /// </summary>
     [Fact]
     public void PauseStopsTimeUntilResumedOrLeft()
@@ -232,7 +232,7 @@ public class GameJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 19: a head shot kills in slow motion and meets a kill goal; in a level of two, the shot
+    /// A head shot kills in slow motion and meets a kill goal; in a level of two, the shot
     /// alerts the other animal, which flees to a hide area, and its escape loses the level.
     /// </summary>
     [Fact]
@@ -269,7 +269,7 @@ public class GameJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 20: a battle from the lobby: turns with the AI, 3 rounds of 5 sets, trophies, the final
+    /// A battle from the lobby: turns with the AI, 3 rounds of 5 sets, trophies, the final
     /// result; the won battle raises the win count and so the lobby's stars.
     /// </summary>
     [Fact]
@@ -308,7 +308,7 @@ public class GameJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 21: the ring target's mesh has a band per ring data, from its inner to outer radius, in
+    /// The ring target's mesh has a band per ring data, from its inner to outer radius, in
     /// the ring's colour.
     /// </summary>
     [Fact]

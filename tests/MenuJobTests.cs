@@ -5,12 +5,12 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-10 of JOBS.md: the main menu "Level", played through the host's commands.
+/// The main menu "Level", played through the host's commands.
 /// </summary>
 public class MenuJobTests : GameTest
 {
     /// <summary>
-    /// Job 1: the top bar shows gold, level and exp (carried over level ups); its store button
+    /// The top bar shows gold, level and exp (carried over level ups); its store button
     /// opens the Store tab, its settings button the settings panel.
     /// </summary>
     [Fact]
@@ -34,7 +34,7 @@ public class MenuJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 2: five tabs tile the bar with the selected one twice as wide; Battle is first; a click
+    /// Five tabs tile the bar with the selected one twice as wide; Battle is first; a click
     /// shows its panel and hides the last.
     /// </summary>
     [Fact]
@@ -67,7 +67,7 @@ public class MenuJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 3: training level icons in groups, locked ones gray, stars shown; a click on an
+    /// Training level icons in groups, locked ones gray, stars shown; a click on an
     /// unlocked level shows its name and star scores, on a locked one nothing; Play loads it.
     /// </summary>
     [Fact]
@@ -99,7 +99,7 @@ public class MenuJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 4: hunt groups and levels, the kill text, the lock text and the star scores; Play loads
+    /// Hunt groups and levels, the kill text, the lock text and the star scores; Play loads
     /// the chosen level.
     /// </summary>
     [Fact]
@@ -137,7 +137,7 @@ public class MenuJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 5: the lobby shows the rank stage and stars from the win count; Battle is refused
+    /// The lobby shows the rank stage and stars from the win count; Battle is refused
     /// without network, can be cancelled, and otherwise matches an opponent and loads the battle.
     /// </summary>
     [Fact]
@@ -174,7 +174,7 @@ public class MenuJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 6: the ranking shows 50 rows with rank, name, stage and stars.
+    /// The ranking shows 50 rows with rank, name, stage and stars.
     /// </summary>
     [Fact]
     public void RankingShowsFiftyRowsWithTheirStages()
@@ -194,7 +194,7 @@ public class MenuJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 7: the arsenal's pages show each item's property and preview; buying takes gold (too
+    /// The arsenal's pages show each item's property and preview; buying takes gold (too
     /// little shows the tip); the chosen item is kept in PlayerPrefs and used by the next game.
     /// </summary>
     [Fact]
@@ -239,7 +239,7 @@ public class MenuJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 8: store items with prices; coin items bought with gold grant boosters or gold; too
+    /// Store items with prices; coin items bought with gold grant boosters or gold; too
     /// little gold shows the tip; the money item is refused while unpaid, granted once paid.
     /// </summary>
     [Fact]
@@ -267,7 +267,7 @@ public class MenuJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 9: settings change the operating mode, sound and music; they are kept for the next start.
+    /// Settings change the operating mode, sound and music; they are kept for the next start.
     /// </summary>
     [Fact]
     public void SettingsAreAppliedAndKept()
@@ -294,7 +294,7 @@ public class MenuJobTests : GameTest
     }
 
     /// <summary>
-    /// Job 10: the video bonus shows today's views left and the reward.
+    /// The video bonus shows today's views left and the reward.
     /// </summary>
     [Fact]
     public void VideoBonusShowsTodaysViewsLeft()
